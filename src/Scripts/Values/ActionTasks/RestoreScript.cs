@@ -1,0 +1,153 @@
+using System;
+using UnityScript.Lang;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class RestoreScript : UnityEngine.MonoBehaviour
+{
+	public RestoreScript()
+	{
+	}
+
+	public static float[] Restore(float[] v, int num)
+	{
+		if (RuntimeServices.op_Equality(v, null))
+		{
+			v = new float[num];
+		}
+		if (((Array)v).Length < num)
+		{
+			float[] array = v;
+			v = new float[num];
+			for (int i = 0; i < num; i++)
+			{
+				v[i] = default(float);
+				if (i < ((Array)array).Length)
+				{
+					v[i] = array[i];
+				}
+			}
+			UnityEngine.Debug.Log("Restored float");
+		}
+		return v;
+	}
+
+	public static int[] Restore(int[] v, int num)
+	{
+		if (RuntimeServices.op_Equality(v, null))
+		{
+			v = new int[num];
+		}
+		if (((Array)v).Length < num)
+		{
+			int[] array = v;
+			v = new int[num];
+			for (int i = 0; i < num; i++)
+			{
+				v[i] = default(int);
+				if (i < ((Array)array).Length)
+				{
+					v[i] = array[i];
+				}
+			}
+			UnityEngine.Debug.Log("Restored int");
+		}
+		return v;
+	}
+
+	public static bool[] Restore(bool[] v, int num)
+	{
+		if (RuntimeServices.op_Equality(v, null))
+		{
+			v = new bool[num];
+		}
+		if (((Array)v).Length < num)
+		{
+			bool[] array = v;
+			v = new bool[num];
+			for (int i = 0; i < num; i++)
+			{
+				v[i] = default(bool);
+				if (i < ((Array)array).Length)
+				{
+					v[i] = array[i];
+				}
+			}
+			UnityEngine.Debug.Log("Restored boolean");
+		}
+		return v;
+	}
+
+	public static ShopSave[] Restore(ShopSave[] v, int num)
+	{
+		if (RuntimeServices.op_Equality(v, null))
+		{
+			v = new ShopSave[num];
+		}
+		if (((Array)v).Length < num)
+		{
+			ShopSave[] array = v;
+			v = new ShopSave[num];
+			for (int i = 0; i < num; i++)
+			{
+				v[i] = new ShopSave();
+				if (i < ((Array)array).Length)
+				{
+					v[i] = array[i];
+				}
+			}
+			UnityEngine.Debug.Log("Restored ShopSave");
+		}
+		return v;
+	}
+
+	public static GameSave[] Restore(GameSave[] v, int num)
+	{
+		if (RuntimeServices.op_Equality(v, null))
+		{
+			v = new GameSave[num];
+		}
+		if (((Array)v).Length < num)
+		{
+			GameSave[] array = v;
+			v = new GameSave[num];
+			for (int i = 0; i < num; i++)
+			{
+				v[i] = new GameSave();
+				if (i < ((Array)array).Length)
+				{
+					v[i] = array[i];
+				}
+			}
+			UnityEngine.Debug.Log("Restored GameSave");
+		}
+		return v;
+	}
+
+	public static Item[] Restore(Item[] v, int num)
+	{
+		if (RuntimeServices.op_Equality(v, null))
+		{
+			v = new Item[num];
+		}
+		if (((Array)v).Length < num)
+		{
+			Item[] array = v;
+			v = new Item[num];
+			for (int i = 0; i < num; i++)
+			{
+				v[i] = new Item();
+				if (i < ((Array)array).Length)
+				{
+					v[i] = array[i];
+				}
+			}
+			UnityEngine.Debug.Log("Restored Item");
+		}
+		return v;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

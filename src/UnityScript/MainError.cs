@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Error{
+	public string name;
+	public string stack;
+
+	public Error(){}
+}
+
+[System.Serializable]
+public class MainError{
+	public string version;
+	public Error[] errors;
+
+	public MainError(){}
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Collections;
+using UnityScript.Lang;
+using Boo.Lang.Runtime;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class TimeCont : MonoBehaviour
+{
+    public DateTime oldTime;
+
+    public string oldTimeText;
+
+    public DateTime time;
+
+    public string timeText;
+
+    public int diffInSeconds;
+
+    [NonSerialized]
+    public static TimeCont use;
+
+    public float timer;
+
+    public TimeCont()
+    {
+    }
+
+    public virtual void Awake()
+    {
+        use = this;
+        time = System.DateTime.Now;
+        LoadSaveDate();
+    }
+
+    public virtual void Update()
+    {
+        timer += Time.deltaTime;
+        if (!(timer < 1))
+        {
+            timer = 0;
+            time = time.AddSeconds(1d);
+            timeText = time.ToString();
+        }
+    }
+
+    public virtual void LoadSaveDate()
+    {
+        if (PlayerPrefs.HasKey("date"))
+        {
+            int[] numArray = new int[5];
+            string[] strArray = PlayerPrefs.GetString("date").Split(new char[] { ";"[0] });
+            for (int i = 0; i < ((Array)numArray).Length && ((Array)strArray).Length - 1 == ((Array)numArray).Length; i++)
+            {
+                numArray[i] = Convert.ToInt32(strArray[i]);
+            }
+            oldTime = new System.DateTime(numArray[0], 1, 1, numArray[2], numArray[3], numArray[4]).AddDays((double)(numArray[1] - 1d));
+            oldTimeText = oldTime.ToString();
+            StartCoroutine_Auto(DateDiff());
+        }
+    }
+
+    public virtual void SaveDate()
+    {
+        string saveDateString = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)time.Year, ";"), (object)time.DayOfYear), ";"), (object)time.Hour), ";"), (object)time.Minute), ";"), (object)time.Second), ";");
+        PlayerPrefs.SetString("date", saveDateString);
+    }
+
+    public virtual IEnumerator DateDiff()
+    {
+        diffInSeconds = (int)time.Subtract(oldTime).TotalSeconds;
+        if (diffInSeconds < 0)
+        {
+            UnityEngine.Debug.Log(RuntimeServices.op_Addition("Time Error: ", (object)diffInSeconds));
+            if (diffInSeconds < -3600)
+            {
+                diffInSeconds = 0;
+                yield return new WaitForEndOfFrame();
+                Cont.use.TimeMachine();
+            }
+            diffInSeconds = 0;
+        }
+        yield break;
+    }
+
+
+    public virtual void Main()
+    {
+    }
+}
