@@ -810,7 +810,7 @@ public class Cont : MonoBehaviour {
 			StartCoroutine (ResetText (1));
 			helpText [0] = Localization.GetText (67);
 			if (data.eat.t > 0) {
-				helpText [1] = Localization.GetText (68) + "\n" + Localization.GetText (111) + Space () + TextTimer (data.eat.t);
+				helpText [1] = Localization.GetText (68) + "\n" + Localization.GetText (111) + Space () + TextTimer ((float)data.eat.t);
 			} else {
 				helpText [1] = string.Format (Localization.GetText (69), Localization.GetText (97));
 			};
@@ -1307,7 +1307,7 @@ public class Cont : MonoBehaviour {
 	public void COrderInfo(){ //Окно с информацией о заказе
 		helpText [0] = Localization.GetText (84);
 		if (cOrder.t > 0) { //Если заказано
-			helpText [1] = string.Format (Localization.GetText (96), TextTimer (cOrder.t)+"\n");
+			helpText [1] = string.Format (Localization.GetText (96), TextTimer ((float)cOrder.t)+"\n");
 			if (cOrder.t > 43200){ //Большое время поставки - окно во весь экран
 				windowSize = 5; //Если большое дополнительная кнопка скипа дня
 				bigOptionButton = true;
@@ -1531,7 +1531,7 @@ public class Cont : MonoBehaviour {
 
 	public void Stat() { //Статистика пользователя за всю игру (мало ли понадобится)
 		helpText [0] = Localization.GetText (90);
-		helpText [1] = Localization.GetText (99)+Space () + data.name + "\n" + Localization.GetText (100)+Space () + TextTimer (data.allTime);
+		helpText [1] = Localization.GetText (99)+Space () + data.name + "\n" + Localization.GetText (100)+Space () + TextTimer ((float)data.allTime);
 	}
 
 	public void OpenSite(int v) { //Ссылки на сайты
@@ -1642,7 +1642,7 @@ public class Cont : MonoBehaviour {
 
 	public void Dead(int v, bool start){
 		deadReason = v;
-		actionEvents [8].@event.text = Localization.GetText (102) + Space () + TextTimer (data.allTime);
+		actionEvents [8].@event.text = Localization.GetText (102) + Space () + TextTimer ((float)data.allTime);
 		if (start)
 			actionEvents [8].@event.text += "\n" + Localization.GetText (193) + Space () + TextTimer (TimeCont.use.diffInSeconds);
 		if (v != -1)
@@ -1860,7 +1860,7 @@ public class Cont : MonoBehaviour {
 		if (data.shop [4].items [0].o) {
 			StartCoroutine (ResetText (1));
 			helpText [0] = Localization.GetText (106);
-			helpText [1] = pc.OrderText (230, data.shop [4].items [0].t);
+			helpText [1] = pc.OrderText (230, (float)data.shop [4].items [0].t);
 		} else if (data.shop [4].items [0].s) {
 			aquarium.SetActive (true);
 		} else {
@@ -2232,12 +2232,12 @@ public class Cont : MonoBehaviour {
 			for (int n = 0; n < data.shop.Length; n++) {
 				for (int i = 0; i < data.shop [n].items.Length; i++) {
 					if (data.shop [n].items [i].o && data.shop [n].items [i].t > 0) 
-						data.shop [n].items [i].t = Mathf.Round (data.shop [n].items [i].t);
+						data.shop [n].items [i].t = Mathf.Round ((float)data.shop [n].items [i].t);
 				}
 			};
 			if (data.loan.num != 0)
 				data.loan.t = Mathf.Round(data.loan.t);
-			data.allTime = Mathf.Round (data.allTime);
+			data.allTime = Mathf.Round ((float)data.allTime);
 			data.action = player.cAction2;
 			if (data.doorEvent > 0 && doorTimer < 1)
 				data.doorEvent = 0;

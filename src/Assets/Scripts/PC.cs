@@ -247,7 +247,7 @@ public class PC : MonoBehaviour
 										if (c.data.shop[openMainItem - 1].cUse != index) UseItem(openMainItem - 1, index - 1);
 										else if (openMainItem == 3 && index == 2) UpgradeEvent();
 									}
-									else if (it.o) ShopExitWithText(Localization.GetText(106), OrderText(v[i - 1].nameNum, it.t));
+									else if (it.o) ShopExitWithText(Localization.GetText(106), OrderText(v[i - 1].nameNum, (float)it.t));
 									else Buy(openMainItem - 1, index - 1);
 								}
 							}

@@ -336,17 +336,17 @@ public class Player : MonoBehaviour {
 					c.cCurrect.y+=Cont.guiX * 0.375f;
 					if (states[i].current > states[i].GetLimit() / 2)
 					{
-						c.guiColor.r=(1 - states[i].current / states[i].GetLimit() + 0.5f);
+						c.guiColor.r=(float)(1 - states[i].current / states[i].GetLimit() + 0.5f);
 						c.guiColor.g=1;
 					}
 					else
 					{
 						c.guiColor.r=1;
-						c.guiColor.g=(states[i].current / (states[i].GetLimit() / 2));
+						c.guiColor.g=(float)(states[i].current / (states[i].GetLimit() / 2));
 					}
 					c.guiColor=c.guiColor * c.currectColor;
 					GUI.color=c.guiColor;
-					GUI.DrawTextureWithTexCoords(new Rect(singleX + Cont.guiX * 0.365f, c.cCurrect.y, Cont.guiX * 1.1f, Cont.guiX * 0.3f), c.guiTex[0], new Rect(1 - states[i].current / states[i].GetLimit(), 0, 1, 1));
+					GUI.DrawTextureWithTexCoords(new Rect(singleX + Cont.guiX * 0.365f, c.cCurrect.y, Cont.guiX * 1.1f, Cont.guiX * 0.3f), c.guiTex[0], new Rect((float)(1 - states[i].current / states[i].GetLimit()), 0, 1, 1));
 					GUI.color=c.currectColor;
 					Color color=GUI.color;
 					color.a=c.guiColor.a;
@@ -370,12 +370,12 @@ public class Player : MonoBehaviour {
 						states[i].about=Percent(states[i]) + "%\n";
 						if (i == 2 && c.data.doorEvent > 0)
 						{
-							states[i].about+=Localization.GetText(17) + c.Space() + c.TextTimer(states[i].current / Mathf.Abs(states[i].coof * 100));
+							states[i].about+=Localization.GetText(17) + c.Space() + c.TextTimer((float)(states[i].current / Mathf.Abs(states[i].coof * 100)));
 							states[i].about+="\n" + Localization.GetText(26);
 						}
 						else if (states[i].coof > 0)
 						{
-							states[i].about+=Localization.GetText(17) + c.Space() + c.TextTimer(states[i].current / states[i].coof);
+							states[i].about+=Localization.GetText(17) + c.Space() + c.TextTimer((float)(states[i].current / states[i].coof));
 							if (i == 1 && darkness)
 							{
 								states[i].about+="\n" + Localization.GetText(18);
@@ -387,7 +387,7 @@ public class Player : MonoBehaviour {
 						}
 						else if (states[i].current < states[i].GetLimit())
 						{
-							states[i].about+=Localization.GetText(21) + "\n" + c.TextTimer((states[i].GetLimit() - states[i].current) / -states[i].coof);
+							states[i].about+=Localization.GetText(21) + "\n" + c.TextTimer((float)((states[i].GetLimit() - states[i].current) / -states[i].coof));
 							if (i == 1 && !darkness)
 							{
 								states[i].about+="\n" + Localization.GetText(22);
@@ -410,7 +410,7 @@ public class Player : MonoBehaviour {
 	}
 
 	public virtual int Percent (PlayerState v) {
-		return (int) Mathf.Round(v.current / (v.GetLimit() / 100));
+		return (int) Mathf.Round((float)(v.current / (v.GetLimit() / 100)));
 	}
 
 	public virtual void GUICurrent () {
