@@ -178,8 +178,9 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		internal static System.Random rng = new System.Random();
-		public static void InitState(int seed) { rng = new System.Random(seed); }
+		internal static System.Random rng;
+		// the setting UNITY_SEED makes each start draw the same numbers
+		internal static void Seed() { string s = Environment.GetEnvironmentVariable("UNITY_SEED"); rng = s == null ? new System.Random() : new System.Random(int.Parse(s)); }
 		public static float value => (float)rng.NextDouble();
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
@@ -518,6 +519,12 @@ namespace UnityEngine
 			Engine.asyncLoads.Add(op);
 			return op;
 		}
+		// handlers of objects that are gone (between tests)
+		internal static void Forget()
+		{
+			foreach (var d in logMessageReceived?.GetInvocationList() ?? new Delegate[0])
+				if (d.Target is Object o && o.destroyed) logMessageReceived -= (LogCallback)d;
+		}
 		internal static void Log(string message, string stack, LogType type) { logMessageReceived?.Invoke(message, stack, type); }
 	}
 
@@ -642,6 +649,7 @@ namespace UnityEngine
 	{
 		public static string path = Environment.GetEnvironmentVariable("PLAYERPREFS") ?? "playerprefs.json";
 		static string loadedFrom;
+		internal static void Reload() { data = null; }
 		static Dictionary<string, JsonElement> data;
 
 		static Dictionary<string, JsonElement> Data
@@ -787,7 +795,7 @@ namespace UnityEngine
 			var list = new List<FieldInfo>();
 			for (Type b = t; b != null && b != typeof(object) && b != typeof(MonoBehaviour); b = b.BaseType)
 				list.InsertRange(0, b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType)));
+					.Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && Serializable(f.FieldType)));
 			return cache[t] = list.ToArray();
 		}
 		static bool Serializable(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
@@ -846,6 +854,7 @@ namespace UnityEngine
 		static bool release;
 
 		public static bool Quitting => quitting;
+		public static float Step { set => Time.deltaTime = value; }
 		public static IReadOnlyList<GUIRecord> Screen => GUI.drawn;
 
 		public static void RegisterScene(int index, string name, System.Action build) { scenes[index] = (name, build); }
@@ -869,8 +878,11 @@ namespace UnityEngine
 		/// Forgets every object and callback (between tests).
 		public static void Reset()
 		{
-			foreach (var g in scene) g.destroyed = true;
+			foreach (var g in scene) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
+			Application.Forget();
 			scene.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); asyncLoads.Clear(); later.Clear(); inside.Clear();
+			Random.Seed();
+			PlayerPrefs.Reload();
 			pendingScene = -1; quitting = false; Time.time = 0; Time.timeSinceLevelLoad = 0;
 			GUI.drawn.Clear(); GUI.click = null; GUI.focus = null; GUI.typed = null;
 			Input.held = Input.down = Input.up = Input.escape = false; Input.pointed = null; pressFrames = 0; release = false;
@@ -942,11 +954,11 @@ namespace UnityEngine
 			var c = new Coroutine { owner = owner };
 			c.stack.Push(e);
 			coroutines.Add(c);
-			Step(c);
+			Advance(c);
 			return c;
 		}
 
-		static void Step(Coroutine c)
+		static void Advance(Coroutine c)
 		{
 			c.wait = null;
 			c.endOfFrame = false;
@@ -988,7 +1000,7 @@ namespace UnityEngine
 			{
 				if (c.done || !coroutines.Contains(c)) continue;
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; coroutines.Remove(c); continue; }
-				if (c.endOfFrame == endOfFrame && (endOfFrame ? frame >= c.readyFrame : Ready(c))) Step(c);
+				if (c.endOfFrame == endOfFrame && (endOfFrame ? frame >= c.readyFrame : Ready(c))) Advance(c);
 			}
 		}
 
@@ -1074,7 +1086,7 @@ namespace UnityEngine
 			{
 				foreach (var child in scene.Where(x => x.transform.parent == g.transform).ToList()) Remove(child);
 				foreach (var b in g.components.OfType<MonoBehaviour>()) if (b.isActiveAndEnabled) Call(b, "OnDisable");
-				foreach (var c in g.components) Remove(c);
+				foreach (var c in g.components.ToList()) Remove(c);
 				g.destroyed = true;
 				scene.Remove(g);
 			}

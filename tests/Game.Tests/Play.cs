@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game through the host, as `dotnet run --project host` does, on a save file of its own
+public class Play : IDisposable
+{
+	public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "yls-test-prefs.json");
+	public Host Host;
+	public readonly List<string> Exceptions = new List<string>();
+
+	public Play(bool fresh = true)
+	{
+		Environment.SetEnvironmentVariable("UNITY_SEED", "7");
+		PlayerPrefs.path = Prefs;
+		if (fresh) File.Delete(Prefs);
+		Application.logMessageReceived += Log;
+		Logs.gameError = false;
+		Host = new Host();
+		Host.Wait(2);
+	}
+
+	void Log(string m, string stack, LogType t) { if (t == LogType.Exception) Exceptions.Add(m + "\n" + stack); }
+
+	public static Cont C => Cont.use;
+	public string Do(string command) => Host.Command(command);
+
+	/// Starts a new game and passes the tutorial
+	public static Play NewGame()
+	{
+		var p = new Play();
+		p.Do("type Alex");
+		p.Do("click Next");
+		p.Do("click Start");
+		return p;
+	}
+
+	/// A new game, quit and started again on a day whose event has been seen
+	public static Play Resumed()
+	{
+		var p = NewGame();
+		p.Do("quit");
+		p.Dispose();
+		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + DateTime.Now.DayOfYear));
+		return new Play(false);
+	}
+
+	/// Quits, and starts again on the same save
+	public Play Restart()
+	{
+		Do("quit");
+		Dispose();
+		return new Play(false);
+	}
+
+	public void Dispose()
+	{
+		Application.logMessageReceived -= Log;
+		Assert.Empty(Exceptions);
+	}
+}
