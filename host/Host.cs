@@ -86,6 +86,11 @@ public class Host
 				Engine.Press(null, null, new Vector3(nums[0], nums[1], 0));
 				Wait(Settle);
 				break;
+			case "drag":
+				if (nums.Length != 4) return "drag X1 Y1 X2 Y2\n";
+				Engine.Drag(new Vector3(nums[0], nums[1], 0), new Vector3(nums[2], nums[3], 0));
+				Wait(Settle + 0.5f);
+				break;
 			case "key":
 				Engine.Escape();
 				Wait(Settle);
@@ -96,7 +101,7 @@ public class Host
 			case "pause": Engine.Pause(true); Wait(Step); break;
 			case "resume": Engine.Pause(false); Wait(Settle); break;
 			case "quit": Engine.Quit(); return "";
-			default: return "commands: screen, click TEXT|#N, type TEXT, tap NAME [X Y Z], touch X Y, key escape, wait SECONDS, pause, resume, quit\n";
+			default: return "commands: screen, click TEXT|#N, type TEXT, tap NAME [X Y Z], touch X Y, drag X1 Y1 X2 Y2, key escape, wait SECONDS, pause, resume, quit\n";
 		}
 		Engine.Frame();
 		return Show();

@@ -850,7 +850,7 @@ namespace UnityEngine
 		static int frame;
 		static readonly GUISkin defaultSkin = new GUISkin();
 		static bool endPhase;
-		static int pressFrames;
+		static readonly Queue<Vector3> path = new Queue<Vector3>();
 		static bool release;
 
 		public static bool Quitting => quitting;
@@ -885,7 +885,7 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			pendingScene = -1; quitting = false; Time.time = 0; Time.timeSinceLevelLoad = 0;
 			GUI.drawn.Clear(); GUI.click = null; GUI.focus = null; GUI.typed = null;
-			Input.held = Input.down = Input.up = Input.escape = false; Input.pointed = null; pressFrames = 0; release = false;
+			Input.held = Input.down = Input.up = Input.escape = false; Input.pointed = null; path.Clear(); release = false;
 		}
 
 		public static void Later(System.Action a) { later.Add(a); }
@@ -1009,8 +1009,14 @@ namespace UnityEngine
 		{
 			Input.pointed = target;
 			Input.pointedPoint = point;
-			Input.mousePosition = screenPoint;
-			pressFrames = 1;
+			path.Clear();
+			path.Enqueue(screenPoint);
+		}
+		/// Holds the pointer down while it moves from one screen point to another over ten frames.
+		public static void Drag(Vector3 from, Vector3 to)
+		{
+			path.Clear();
+			for (int i = 0; i <= 10; i++) path.Enqueue(from + (to - from) * (i / 10f));
 		}
 		public static void Click(GUIRecord control) { GUI.click = control; if (control.kind == "field") GUI.focus = control; }
 		public static void Type(string text) { GUI.typed = text; }
@@ -1036,7 +1042,7 @@ namespace UnityEngine
 
 			// pointer: press for one frame, release the next
 			Input.down = Input.up = false;
-			if (pressFrames > 0) { Input.held = Input.down = true; pressFrames--; release = true; }
+			if (path.Count > 0) { Input.down = !Input.held; Input.held = true; Input.mousePosition = path.Dequeue(); release = true; }
 			else if (release) { Input.held = false; Input.up = true; release = false; }
 
 			foreach (var b in behaviours.ToList())
