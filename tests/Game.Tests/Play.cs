@@ -13,7 +13,7 @@ public class Play : IDisposable
 	public Host Host;
 	public readonly List<string> Exceptions = new List<string>();
 
-	public Play(bool fresh = true)
+	public Play(bool fresh = true, DateTime? clock = null)
 	{
 		Environment.SetEnvironmentVariable("UNITY_SEED", "7");
 		PlayerPrefs.path = Prefs;
@@ -21,6 +21,9 @@ public class Play : IDisposable
 		Application.logMessageReceived += Log;
 		Logs.gameError = false;
 		Host = new Host();
+		// the game's clock, set as the room loads
+		while (clock != null && TimeCont.use == null) Host.Wait(Host.Step);
+		if (clock != null) TimeCont.use.time = clock.Value;
 		Host.Wait(2);
 	}
 
@@ -28,6 +31,9 @@ public class Play : IDisposable
 
 	public static Cont C => Cont.use;
 	public string Do(string command) => Host.Command(command);
+
+	/// Clicks the last control shown with that text
+	public string ClickLast(string text) => Do("click #" + (Host.Controls().FindAll(g => g.kind != "label").FindLastIndex(g => g.text == text) + 1));
 
 	/// Starts a new game and passes the tutorial
 	public static Play NewGame()
@@ -40,13 +46,13 @@ public class Play : IDisposable
 	}
 
 	/// A new game, quit and started again on a day whose event has been seen
-	public static Play Resumed()
+	public static Play Resumed(DateTime? clock = null)
 	{
 		var p = NewGame();
 		p.Do("quit");
 		p.Dispose();
-		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + DateTime.Now.DayOfYear));
-		return new Play(false);
+		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + (clock ?? DateTime.Now).DayOfYear));
+		return new Play(false, clock);
 	}
 
 	/// Quits, and starts again on the same save

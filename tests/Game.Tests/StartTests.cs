@@ -71,7 +71,7 @@ public class StartTests
 		Assert.Contains("Table:", menu);
 		Assert.Contains("[Work]", menu);
 		Assert.Contains("Internet", p.Do("click Computer"));
-		string help = p.Do("click #" + (p.Host.Controls().FindAll(g => g.kind != "label").FindIndex(g => g.text == "Work") ));
+		string help = p.Do("click #" + p.Host.Controls().FindAll(g => g.kind != "label").FindIndex(g => g.text == "Work"));
 		Assert.Contains("You earn 1 ₽ every 30 seconds", help);
 	}
 }
