@@ -10,7 +10,6 @@ public class Host
 {
 	public const float Step = 0.05f;
 	const float Settle = 0.5f;
-	List<GUIRecord> shown = new List<GUIRecord>();
 
 	public Host(int width = 1280, int height = 720)
 	{
@@ -30,7 +29,7 @@ public class Host
 	}
 
 	// The controls of the last frame: numbered buttons and fields, labels between them
-	public List<GUIRecord> Controls() => shown = Engine.Screen.Where(g => g.kind != "image" && (g.kind != "label" || g.text.Trim() != "")).ToList();
+	public List<GUIRecord> Controls() => Engine.Screen.Where(g => g.kind != "image" && (g.kind != "label" || g.text.Trim() != "")).ToList();
 
 	public string Show()
 	{
@@ -47,7 +46,7 @@ public class Host
 
 	GUIRecord Find(string what)
 	{
-		var inputs = shown.Where(g => g.kind != "label").ToList();
+		var inputs = Controls().Where(g => g.kind != "label").ToList();
 		if (what.StartsWith("#") && int.TryParse(what.Substring(1), out int n)) return n >= 1 && n <= inputs.Count ? inputs[n - 1] : null;
 		return inputs.FirstOrDefault(g => g.text == what) ?? inputs.FirstOrDefault(g => g.text.Contains(what, StringComparison.OrdinalIgnoreCase));
 	}
