@@ -13,14 +13,14 @@ public class Play : IDisposable
 	public Host Host;
 	public readonly List<string> Exceptions = new List<string>();
 
-	public Play(bool fresh = true, DateTime? clock = null)
+	public Play(bool fresh = true, DateTime? clock = null, bool portrait = false)
 	{
 		Environment.SetEnvironmentVariable("UNITY_SEED", "7");
 		PlayerPrefs.path = Prefs;
 		if (fresh) File.Delete(Prefs);
 		Application.logMessageReceived += Log;
 		Logs.gameError = false;
-		Host = new Host();
+		Host = portrait ? new Host(720, 1280) : new Host();
 		// the game's clock, set as the room loads
 		while (clock != null && TimeCont.use == null) Host.Wait(Host.Step);
 		if (clock != null) TimeCont.use.time = clock.Value;
@@ -46,13 +46,13 @@ public class Play : IDisposable
 	}
 
 	/// A new game, quit and started again on a day whose event has been seen
-	public static Play Resumed(DateTime? clock = null)
+	public static Play Resumed(DateTime? clock = null, bool portrait = false)
 	{
 		var p = NewGame();
 		p.Do("quit");
 		p.Dispose();
 		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + (clock ?? DateTime.Now).DayOfYear));
-		return new Play(false, clock);
+		return new Play(false, clock, portrait);
 	}
 
 	/// Quits, and starts again on the same save
