@@ -451,7 +451,6 @@ public static class Scenes
 		c.tutorial[0].textNewLine = true;
 
 		ev.loans = new[] { new LoanOption { num = 1, t = 86400, money = 100, win = 150, coof = 80 }, new LoanOption { num = 2, t = 259200, money = 500, win = 900, coof = 60 } };
-		var lent = new[] { new Vector3(0, 1, 1) };
 		ev.events = new[]
 		{
 			Day(229, 231, Ans(134, "LoanYes", 0, 100, 325), Ans(135, "LoanNo", 0, 0, 326)),
@@ -471,11 +470,14 @@ public static class Scenes
 			Day(332, 333, Ans(3, "EndEvent", 14, 0, 334, -5)),
 			Day(286, 287, Ans(136, "Candy", 0, 0, 288)),
 		};
+		// each event happens once a cycle
+		for (int i = 0; i < ev.events.Length; i++) ev.events[i].previousEventCheck = new[] { new Vector3(i, 1, 0) };
 		foreach (int i in new[] { 0, 1, 5, 6, 8, 13, 15 }) ev.events[i].door = true;
 		ev.events[0].loan = ev.events[1].loan = true;
 		ev.events[0].minMoney = 100;
 		ev.events[1].minMoney = 500;
-		ev.events[1].previousEventCheck = ev.events[2].previousEventCheck = lent;
+		ev.events[1].previousEventCheck = new[] { new Vector3(1, 1, 0), new Vector3(0, 1, 1) };
+		ev.events[2].previousEventCheck = new[] { new Vector3(2, 1, 0), new Vector3(0, 1, 1) };
 		ev.events[3].additionCondition = 1;
 		ev.events[8].additionCondition = 2;
 		ev.events[6].additionCondition = 3;

@@ -247,14 +247,14 @@ public class EventsCont:MonoBehaviour {
 	public void Spice () {
 		c.data.events[6] = 5;
 		c.data.spice = true;
-		StartCoroutine(CloseDoor(events[6].door));
+		FullEnd(events[6].door);
 	}
 
 	public void CoffeeShop () {
 		c.data.events[13] = 2;
 		c.data.coffeeMachine = true;
 		c.specialObjects[2].SetActive(true);
-		StartCoroutine(CloseDoor(events[13].door));
+		FullEnd(events[13].door);
 	}
 	
 	public void Candy () {

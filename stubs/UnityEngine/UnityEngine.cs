@@ -479,7 +479,7 @@ namespace UnityEngine
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float resumeAt;
-		internal int readyFrame;
+		internal int readyFrame, seq;
 		internal bool done, endOfFrame;
 	}
 	public class AsyncOperation : YieldInstruction
@@ -847,7 +847,7 @@ namespace UnityEngine
 		static List<MonoBehaviour> deferred;
 		internal static int pendingScene = -1;
 		internal static bool quitting;
-		static int frame;
+		static int frame, yields;
 		static readonly GUISkin defaultSkin = new GUISkin();
 		static bool endPhase;
 		static readonly Queue<Vector3> path = new Queue<Vector3>();
@@ -973,6 +973,7 @@ namespace UnityEngine
 				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
 				if (y is Coroutine other && other.done) continue;
 				c.wait = y;
+				c.seq = ++yields;
 				c.readyFrame = frame + 1;
 				if (y is WaitForSeconds ws) c.resumeAt = Time.time + ws.s;
 				if (y is WaitForEndOfFrame) { c.endOfFrame = true; c.readyFrame = endPhase ? frame + 1 : frame; }
@@ -996,7 +997,8 @@ namespace UnityEngine
 
 		static void Resume(bool endOfFrame)
 		{
-			foreach (var c in coroutines.ToList())
+			// in the order they yielded, as Unity resumes them
+			foreach (var c in coroutines.OrderBy(x => x.seq).ToList())
 			{
 				if (c.done || !coroutines.Contains(c)) continue;
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; coroutines.Remove(c); continue; }

@@ -55,6 +55,22 @@ public class Play : IDisposable
 		return new Play(false, clock, portrait);
 	}
 
+	/// A new day on which only that daily event can happen; it shows within ten seconds
+	public static Play WithEvent(int only, int money = 50)
+	{
+		var p = NewGame();
+		p.Do("quit");
+		p.Dispose();
+		var data = Play.C.data;
+		data.cEvent = data.doorEvent = data.lastEventDay = 0;
+		data.money = money;
+		for (int i = 0; i < data.events.Length; i++) data.events[i] = i == only ? 0 : 5;
+		PlayerPrefs.SetString("pl", JsonUtility.ToJson(data));
+		p = new Play(false);
+		p.Do("wait 9");
+		return p;
+	}
+
 	/// Quits, and starts again on the same save
 	public Play Restart()
 	{
