@@ -698,13 +698,28 @@ namespace UnityEngine
 	// ---- WWW: an HTTP GET (honours http_proxy) ----
 	public class WWW : YieldInstruction, IDisposable
 	{
-		static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		static System.Net.Http.HttpClient http;
+		static string proxy;
+		// a client for the http_proxy setting in force
+		static System.Net.Http.HttpClient Client()
+		{
+			string p = Environment.GetEnvironmentVariable("http_proxy");
+			if (http == null || p != proxy)
+			{
+				proxy = p;
+				var handler = new System.Net.Http.HttpClientHandler { UseProxy = !string.IsNullOrEmpty(p) };
+				if (handler.UseProxy) handler.Proxy = new System.Net.WebProxy(p);
+				http = new System.Net.Http.HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
+			}
+			return http;
+		}
 		internal readonly System.Threading.Tasks.Task task;
 		public string text { get; private set; } = "";
 		public string error { get; private set; }
 		public bool isDone => task.IsCompleted;
 		public WWW(string url)
 		{
+			var http = Client();
 			task = System.Threading.Tasks.Task.Run(async () =>
 			{
 				try
@@ -1021,7 +1036,12 @@ namespace UnityEngine
 			for (int i = 0; i <= 10; i++) path.Enqueue(from + (to - from) * (i / 10f));
 		}
 		public static void Click(GUIRecord control) { GUI.click = control; if (control.kind == "field") GUI.focus = control; }
-		public static void Type(string text) { GUI.typed = text; }
+		public static void Type(string text)
+		{
+			// a field clicked earlier that is no longer shown keeps no focus
+			if (GUI.focus != null && !GUI.drawn.Any(d => d.kind == "field" && d.rect.x == GUI.focus.rect.x && d.rect.y == GUI.focus.rect.y)) GUI.focus = null;
+			GUI.typed = text;
+		}
 		public static void Escape() { Input.escape = true; }
 
 		public static void Pause(bool paused)
