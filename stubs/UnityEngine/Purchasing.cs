@@ -86,7 +86,7 @@ namespace UnityEngine.Purchasing
 			public void InitiatePurchase(Product p)
 			{
 				Console.WriteLine("Store: " + p.definition.id + " not paid");
-				Engine.Later(() => listener.OnPurchaseFailed(p, PurchaseFailureReason.PaymentDeclined));
+				Engine.Later(() => listener.OnPurchaseFailed(p, PurchaseFailureReason.PaymentDeclined), 1);
 			}
 			public T GetExtension<T>() where T : IStoreExtension => default;
 		}

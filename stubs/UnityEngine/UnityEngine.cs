@@ -856,7 +856,7 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly List<AsyncOperation> asyncLoads = new List<AsyncOperation>();
 		static readonly Dictionary<int, (string name, System.Action build)> scenes = new Dictionary<int, (string, System.Action)>();
-		static readonly List<System.Action> later = new List<System.Action>();
+		static readonly List<(float at, System.Action a)> later = new List<(float, System.Action)>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static readonly Dictionary<(Collider, Collider), bool> inside = new Dictionary<(Collider, Collider), bool>();
 		static List<MonoBehaviour> deferred;
@@ -903,7 +903,8 @@ namespace UnityEngine
 			Input.held = Input.down = Input.up = Input.escape = false; Input.pointed = null; path.Clear(); release = false;
 		}
 
-		public static void Later(System.Action a) { later.Add(a); }
+		/// Runs an answer on a later frame, as a store or an ad answers
+		public static void Later(System.Action a, float seconds = 0) { later.Add((Time.time + seconds, a)); }
 
 		internal static IEnumerable<MonoBehaviour> Behaviours(GameObject g) =>
 			scene.Where(o => o == g || IsChild(o.transform, g.transform)).SelectMany(o => o.components.OfType<MonoBehaviour>());
@@ -1060,7 +1061,7 @@ namespace UnityEngine
 			frame++;
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			foreach (var a in later.ToList()) { later.Remove(a); try { a(); } catch (Exception e) { Debug.LogException(e); } }
+			foreach (var l in later.Where(l => l.at <= Time.time).ToList()) { later.Remove(l); try { l.a(); } catch (Exception e) { Debug.LogException(e); } }
 
 			// pointer: press for one frame, release the next
 			Input.down = Input.up = false;
