@@ -37,6 +37,21 @@ public class StartTests
 	}
 
 	[Fact]
+	public void PausingSavesAndResumingLoadsTheSave()
+	{
+		using var p = Play.NewGame();
+		Play.C.data.money = 88;
+		p.Do("pause");
+		Assert.Contains("\"money\":88", PlayerPrefs.GetString("pl"));
+		var before = Play.C;
+		p.Do("resume");
+		p.Do("wait 2");
+		Assert.NotSame(before, Play.C);
+		Assert.True(Play.C.loaded);
+		Assert.Equal(88, Play.C.data.money);
+	}
+
+	[Fact]
 	public void TimeAwayRunsTheNeedsDownAndPaysTheWork()
 	{
 		var p = Play.NewGame();
