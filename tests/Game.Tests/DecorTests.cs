@@ -3,21 +3,10 @@ using Xunit;
 // J8 decorate and dress, J9 sleep and pillows
 public class DecorTests
 {
-	static Play InTheShop(System.Action own)
-	{
-		var p = Play.Resumed();
-		own();
-		p.Do("tap Computer");
-		p.Do("wait 2");
-		p.Do("click Computer");
-		p.Do("click Shop");
-		return p;
-	}
-
 	[Fact]
 	public void ABoughtPosterIsHungKeptAfterARestartAndTakenDown()
 	{
-		var p = InTheShop(() => Play.C.data.shop[1].items[0].s = true);
+		var p = Play.InTheShop(() => Play.C.data.shop[1].items[0].s = true);
 		p.Do("drag 900 360 717 360");
 		p.Do("click #5");
 		p.Do("click #5");
@@ -43,7 +32,7 @@ public class DecorTests
 	[Fact]
 	public void AFigureIsPlacedWithTheArrowsAndRemoved()
 	{
-		using var p = InTheShop(() => Play.C.data.shop[3].items[1].s = true);
+		using var p = Play.InTheShop(() => Play.C.data.shop[3].items[1].s = true);
 		p.Do("drag 900 360 351 360");
 		p.Do("click #5");
 		p.Do("click #6");
@@ -61,7 +50,7 @@ public class DecorTests
 	[Fact]
 	public void TheWardrobeBuysWearsAndBackRestoresTheOldClothes()
 	{
-		using var p = InTheShop(() => Play.C.data.money = 1000);
+		using var p = Play.InTheShop(() => Play.C.data.money = 1000);
 		p.Do("drag 1250 360 10 360");
 		p.Do("click #5");
 		Assert.Contains("Casual", p.Do("wait 3"));

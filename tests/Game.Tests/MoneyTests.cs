@@ -24,7 +24,7 @@ public class MoneyTests
 		p.Do("quit");
 		p.Dispose();
 		var yesterday = DateTime.Now.AddDays(-1);
-		PlayerPrefs.SetString("date", yesterday.Year + ";" + yesterday.DayOfYear + ";" + yesterday.Hour + ";" + yesterday.Minute + ";" + yesterday.Second + ";");
+		Play.SaveDate(yesterday);
 		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"giftNum\":0", "\"giftNum\":2"));
 		using (p = new Play(false))
 		{

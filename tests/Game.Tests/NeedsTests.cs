@@ -64,7 +64,7 @@ public class NeedsTests
 		p.Do("quit");
 		p.Dispose();
 		var ahead = DateTime.Now.AddHours(2);
-		PlayerPrefs.SetString("date", ahead.Year + ";" + ahead.DayOfYear + ";" + ahead.Hour + ";" + ahead.Minute + ";" + ahead.Second + ";");
+		Play.SaveDate(ahead);
 		using (p = new Play(false))
 		{
 			Assert.Contains("Time machine", p.Do("screen"));

@@ -71,6 +71,21 @@ public class Play : IDisposable
 		return p;
 	}
 
+	/// A resumed game in the PC's shop, with what the test gives it first
+	public static Play InTheShop(System.Action give)
+	{
+		var p = Resumed();
+		give();
+		p.Do("tap Computer");
+		p.Do("wait 2");
+		p.Do("click Computer");
+		p.Do("click Shop");
+		return p;
+	}
+
+	/// Sets the date of the save, as the game writes it
+	public static void SaveDate(DateTime d) => PlayerPrefs.SetString("date", d.Year + ";" + d.DayOfYear + ";" + d.Hour + ";" + d.Minute + ";" + d.Second + ";");
+
 	/// Quits, and starts again on the same save
 	public Play Restart()
 	{

@@ -3,16 +3,7 @@ using Xunit;
 // J7 the shop on the PC
 public class ShopTests
 {
-	static Play InTheShop(int money)
-	{
-		var p = Play.Resumed();
-		Play.C.data.money = money;
-		p.Do("tap Computer");
-		p.Do("wait 2");
-		p.Do("click Computer");
-		p.Do("click Shop");
-		return p;
-	}
+	static Play InTheShop(int money) => Play.InTheShop(() => Play.C.data.money = money);
 
 	[Fact]
 	public void ABoughtPillowIsOrderedArrivesAtTheDoorAndIsUsed()

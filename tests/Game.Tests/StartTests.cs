@@ -62,7 +62,7 @@ public class StartTests
 		PlayerPrefs.SetString("pl", save);
 		var food = Play.C.data.states[0];
 		var before = DateTime.Now.AddHours(-3);
-		PlayerPrefs.SetString("date", before.Year + ";" + before.DayOfYear + ";" + before.Hour + ";" + before.Minute + ";" + before.Second + ";");
+		Play.SaveDate(before);
 		using (p = new Play(false))
 		{
 			Assert.InRange(TimeCont.use.diffInSeconds, 10790, 10810);
