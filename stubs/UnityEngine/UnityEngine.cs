@@ -204,7 +204,7 @@ namespace UnityEngine
 		string objName = "";
 		public Object() { id = ++nextId; byId[id] = this; }
 		public virtual string name { get => objName; set => objName = value ?? ""; }
-		public int GetInstanceID() => id;
+		internal int GetInstanceID() => id;
 
 		static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 		public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
@@ -242,7 +242,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf = true, keep, prefab;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; }
 
 		public GameObject(string name) : this(name, null) { }
@@ -367,7 +366,6 @@ namespace UnityEngine
 
 	// ---- Plain components and assets ----
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class Sprite : Object { }
 	public class Font : Object { }
 	public class TextAsset : Object { public string text = ""; }
@@ -533,7 +531,7 @@ namespace UnityEngine
 		public static bool verbose = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
 		public static void Log(object m) { Write(m, LogType.Log); }
 		public static void Log(object m, Object context) { Write(m, LogType.Log); }
-		public static void LogWarning(object m) { Write(m, LogType.Warning); }
+		internal static void LogWarning(object m) { Write(m, LogType.Warning); }
 		public static void LogError(object m) { Write(m, LogType.Error); }
 		public static void LogError(object m, Object context) { Write(m, LogType.Error); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -1159,7 +1157,7 @@ namespace UnityEngine
 		internal static GameObject Clone(GameObject src)
 		{
 			var map = new Dictionary<Object, Object>();
-			var copy = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelf = src.activeSelf };
+			var copy = new GameObject(src.name) { tag = src.tag, activeSelf = src.activeSelf };
 			copy.transform.localScale = src.transform.localScale;
 			map[src] = copy;
 			map[src.transform] = copy.transform;
