@@ -124,8 +124,7 @@ public class EventTests
 	public void WhenEveryEventHasEndedTheCycleStartsAgain()
 	{
 		var p = Play.NewGame();
-		p.Do("quit");
-		p.Dispose();
+		p.Quit();
 		var data = Play.C.data;
 		data.cEvent = data.doorEvent = data.lastEventDay = 0;
 		for (int i = 0; i < data.events.Length; i++) data.events[i] = 1;

@@ -21,8 +21,7 @@ public class MoneyTests
 	public void LoggingInTheNextDayGivesTheDailyGiftAndAPillEveryThirdDay()
 	{
 		var p = Play.Resumed();
-		p.Do("quit");
-		p.Dispose();
+		p.Quit();
 		var yesterday = DateTime.Now.AddDays(-1);
 		Play.SaveDate(yesterday);
 		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"giftNum\":0", "\"giftNum\":2"));

@@ -61,8 +61,7 @@ public class NeedsTests
 	public void ASaveDatedAheadStartsTheTimeMachine()
 	{
 		var p = Play.Resumed();
-		p.Do("quit");
-		p.Dispose();
+		p.Quit();
 		var ahead = DateTime.Now.AddHours(2);
 		Play.SaveDate(ahead);
 		using (p = new Play(false))

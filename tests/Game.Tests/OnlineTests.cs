@@ -87,8 +87,7 @@ public class OnlineTests : IDisposable
 		p.Do("wait 1");
 		// this device plays on without syncing, and its save number falls behind the account's
 		Play.C.data.money = 5;
-		p.Do("quit");
-		p.Dispose();
+		p.Quit();
 		PlayerPrefs.SetString("sync", Sync[0] + ";" + Sync[1] + ";1;");
 		using (p = new Play(false))
 			Assert.Equal(999, Play.C.data.money);
@@ -100,8 +99,7 @@ public class OnlineTests : IDisposable
 		var noon = DateTime.Today.AddHours(12);
 		var p = Play.Resumed(noon);
 		Assert.Equal("London", PlayerPrefs.GetString("city"));
-		p.Do("quit");
-		p.Dispose();
+		p.Quit();
 		using (p = new Play(false, noon))
 		{
 			Assert.Equal("Rain", Play.C.cWeather.name);

@@ -49,8 +49,7 @@ public class Play : IDisposable
 	public static Play Resumed(DateTime? clock = null, bool portrait = false)
 	{
 		var p = NewGame();
-		p.Do("quit");
-		p.Dispose();
+		p.Quit();
 		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + (clock ?? DateTime.Now).DayOfYear));
 		return new Play(false, clock, portrait);
 	}
@@ -59,8 +58,7 @@ public class Play : IDisposable
 	public static Play WithEvent(int only, int money = 50)
 	{
 		var p = NewGame();
-		p.Do("quit");
-		p.Dispose();
+		p.Quit();
 		var data = Play.C.data;
 		data.cEvent = data.doorEvent = data.lastEventDay = 0;
 		data.money = money;
@@ -86,11 +84,17 @@ public class Play : IDisposable
 	/// Sets the date of the save, as the game writes it
 	public static void SaveDate(DateTime d) => PlayerPrefs.SetString("date", d.Year + ";" + d.DayOfYear + ";" + d.Hour + ";" + d.Minute + ";" + d.Second + ";");
 
-	/// Quits, and starts again on the same save
-	public Play Restart()
+	/// Quits the game (it saves)
+	public void Quit()
 	{
 		Do("quit");
 		Dispose();
+	}
+
+	/// Quits, and starts again on the same save
+	public Play Restart()
+	{
+		Quit();
 		return new Play(false);
 	}
 

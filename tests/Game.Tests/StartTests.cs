@@ -55,8 +55,7 @@ public class StartTests
 	public void TimeAwayRunsTheNeedsDownAndPaysTheWork()
 	{
 		var p = Play.NewGame();
-		p.Do("quit");
-		p.Dispose();
+		p.Quit();
 		// the save says the person was working three hours ago
 		string save = PlayerPrefs.GetString("pl").Replace("\"action\":0", "\"action\":1");
 		PlayerPrefs.SetString("pl", save);
