@@ -12,6 +12,9 @@ public class iTween : MonoBehaviour
 
 	static void Add(GameObject target, Vector3 to, float time, bool rotate)
 	{
+		// a new tween of the same kind replaces the running one
+		foreach (iTween old in FindObjectsOfType(typeof(iTween)))
+			if (old.gameObject == target && old.rotate == rotate) Destroy(old);
 		var tw = target.AddComponent<iTween>();
 		tw.rotate = rotate;
 		tw.from = rotate ? target.transform.eulerAngles : target.transform.position;
