@@ -608,6 +608,7 @@ namespace UnityEngine
 		public static int depth;
 		internal static readonly List<GUIRecord> drawn = new List<GUIRecord>();
 		internal static GUIRecord click, focus;
+		internal static bool IsFocus(Rect r) => focus != null && focus.rect.x == r.x && focus.rect.y == r.y;
 		internal static string typed;
 
 		static GUIRecord Add(string kind, Rect r, string text)
@@ -633,7 +634,7 @@ namespace UnityEngine
 		public static string TextField(Rect r, string text, int maxLength)
 		{
 			var g = Add("field", r, text);
-			bool focused = focus == null ? drawn.Count(d => d.kind == "field") == 1 : focus.rect.x == r.x && focus.rect.y == r.y;
+			bool focused = focus == null ? drawn.Count(d => d.kind == "field") == 1 : IsFocus(r);
 			if (typed == null || !focused) return text;
 			text = typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
 			g.text = text;
@@ -1038,7 +1039,7 @@ namespace UnityEngine
 		public static void Type(string text)
 		{
 			// a field clicked earlier that is no longer shown keeps no focus
-			if (GUI.focus != null && !GUI.drawn.Any(d => d.kind == "field" && d.rect.x == GUI.focus.rect.x && d.rect.y == GUI.focus.rect.y)) GUI.focus = null;
+			if (GUI.focus != null && !GUI.drawn.Any(d => d.kind == "field" && GUI.IsFocus(d.rect))) GUI.focus = null;
 			GUI.typed = text;
 		}
 		public static void Escape() { Input.escape = true; }
