@@ -51,13 +51,16 @@ public class CameraTests
 	public void ThePersonWalksAroundTheTable()
 	{
 		using var p = Play.Resumed();
-		p.Do("tap Floor -1 0 -3.5");
+		// pressed as `tap Floor -3 0 -3` presses, on a way past the table's corner; each frame of the walk seen
+		var to = new Vector3(-3, 0, -3);
+		Engine.Press(GameObject.Find("Floor").GetComponent<Collider>(), to, Camera.main.WorldToScreenPoint(to));
 		for (int i = 0; i < 40; i++)
 		{
 			p.Host.Wait(Host.Step);
 			Vector3 at = Play.C.player.transform.position;
 			Assert.False(at.x > -2 && at.z > -4);
 		}
+		Assert.Equal(-3, Play.C.player.transform.position.z, 1);
 	}
 
 	[Fact]

@@ -9,7 +9,7 @@ public class LightTests
 	{
 		using (var p = Play.Resumed(new DateTime(2026, 6, 21, 21, 0, 0)))
 			Assert.Equal(0, Play.C.cTime);
-		using (var p = Play.Resumed(new DateTime(2026, 12, 22, 21, 0, 0)))
+		using (var p = Play.Resumed(new DateTime(2025, 12, 22, 21, 0, 0)))
 		{
 			Assert.Equal(1, Play.C.cTime);
 			// the change to day turns the ceiling lamp off, to night on
@@ -27,15 +27,18 @@ public class LightTests
 	[Fact]
 	public void TheLampsAndNightVisionSwitchAtNight()
 	{
-		using var p = Play.Resumed(new DateTime(2026, 12, 22, 23, 0, 0));
-		p.Do("tap Lamp");
+		// the new game began at night: the ceiling lamp is on
+		using var p = Play.Resumed(new DateTime(2025, 12, 22, 23, 0, 0));
 		Assert.True(Play.C.data.lamp);
-		Assert.False(Play.C.sleepStat);
 		p.Do("tap Lamp");
 		Assert.False(Play.C.data.lamp);
 		Assert.True(Play.C.sleepStat);
 		p.Do("click Night vision");
 		Assert.True(((UnityEngine.MonoBehaviour)Play.C.nightVision).enabled);
+		p.Do("tap Lamp");
+		Assert.True(Play.C.data.lamp);
+		Assert.False(Play.C.sleepStat);
+		p.Do("tap Lamp");
 		p.Do("tap Computer");
 		p.Do("wait 2");
 		p.ClickLast("Lamp");

@@ -22,7 +22,7 @@ public class MoneyTests
 	{
 		var p = Play.Resumed();
 		p.Quit();
-		var yesterday = DateTime.Now.AddDays(-1);
+		var yesterday = Play.Noon.AddDays(-1);
 		Play.SaveDate(yesterday);
 		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"giftNum\":0", "\"giftNum\":2"));
 		using (p = new Play(false))

@@ -62,7 +62,7 @@ public class NeedsTests
 	{
 		var p = Play.Resumed();
 		p.Quit();
-		var ahead = DateTime.Now.AddHours(2);
+		var ahead = Play.Noon.AddHours(2);
 		Play.SaveDate(ahead);
 		using (p = new Play(false))
 		{

@@ -96,7 +96,7 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void TheCitysWeatherShowsCloudsAndDimsTheDay()
 	{
-		var noon = DateTime.Today.AddHours(12);
+		var noon = Play.Noon;
 		var p = Play.Resumed(noon);
 		Assert.Equal("London", PlayerPrefs.GetString("city"));
 		p.Quit();

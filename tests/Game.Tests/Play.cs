@@ -10,21 +10,48 @@ using Xunit;
 public class Play : IDisposable
 {
 	public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "yls-test-prefs.json");
+	/// The tests' day: before the machine's date, so that no save lies ahead of the machine's clock
+	public static readonly DateTime Noon = new DateTime(2026, 4, 15, 12, 0, 0);
+	// the game's servers: through a proxy on this machine where nothing listens, unless a test runs the server stand-in
+	static readonly string NoServer = "http://127.0.0.1:" + ClosedPort();
 	public Host Host;
 	public readonly List<string> Exceptions = new List<string>();
+	readonly DateTime clock;
+	TimeCont room;
 
 	public Play(bool fresh = true, DateTime? clock = null, bool portrait = false)
 	{
 		Environment.SetEnvironmentVariable("UNITY_SEED", "7");
+		if (!(Environment.GetEnvironmentVariable("http_proxy") ?? "").StartsWith("http://127.0.0.1:")) Environment.SetEnvironmentVariable("http_proxy", NoServer);
 		PlayerPrefs.path = Prefs;
 		if (fresh) File.Delete(Prefs);
 		Application.logMessageReceived += Log;
 		Logs.gameError = false;
+		this.clock = clock ?? Noon;
 		Host = portrait ? new Host(720, 1280) : new Host();
-		// the game's clock, set as the room loads
-		while (clock != null && TimeCont.use == null) Host.Wait(Host.Step);
-		if (clock != null) TimeCont.use.time = clock.Value;
+		Engine.Later(SetClock);
 		Host.Wait(2);
+	}
+
+	// The machine's clock, as TimeCont.Awake reads it at each load of the room: the test's clock, run on by the frames
+	void SetClock()
+	{
+		if (TimeCont.use != null && !ReferenceEquals(TimeCont.use, room))
+		{
+			room = TimeCont.use;
+			room.time = clock.AddSeconds(Time.time);
+			room.LoadSaveDate();
+		}
+		Engine.Later(SetClock);
+	}
+
+	static int ClosedPort()
+	{
+		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
 	}
 
 	void Log(string m, string stack, LogType t) { if (t == LogType.Exception) Exceptions.Add(m + "\n" + stack); }
@@ -36,9 +63,9 @@ public class Play : IDisposable
 	public string ClickLast(string text) => Do("click #" + (Host.Controls().FindAll(g => g.kind != "label").FindLastIndex(g => g.text == text) + 1));
 
 	/// Starts a new game and passes the tutorial
-	public static Play NewGame()
+	public static Play NewGame(DateTime? clock = null)
 	{
-		var p = new Play();
+		var p = new Play(true, clock);
 		p.Do("type Alex");
 		p.Do("click Next");
 		p.Do("click Start");
@@ -48,9 +75,9 @@ public class Play : IDisposable
 	/// A new game, quit and started again on a day whose event has been seen
 	public static Play Resumed(DateTime? clock = null, bool portrait = false)
 	{
-		var p = NewGame();
+		var p = NewGame(clock);
 		p.Quit();
-		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + (clock ?? DateTime.Now).DayOfYear));
+		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + (clock ?? Noon).DayOfYear));
 		return new Play(false, clock, portrait);
 	}
 
@@ -95,7 +122,7 @@ public class Play : IDisposable
 	public Play Restart()
 	{
 		Quit();
-		return new Play(false);
+		return new Play(false, clock);
 	}
 
 	public void Dispose()

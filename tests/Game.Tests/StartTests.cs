@@ -60,7 +60,7 @@ public class StartTests
 		string save = PlayerPrefs.GetString("pl").Replace("\"action\":0", "\"action\":1");
 		PlayerPrefs.SetString("pl", save);
 		var food = Play.C.data.states[0];
-		var before = DateTime.Now.AddHours(-3);
+		var before = Play.Noon.AddHours(-3);
 		Play.SaveDate(before);
 		using (p = new Play(false))
 		{
