@@ -71,13 +71,18 @@ public class Host
 				Wait(Settle);
 				break;
 			case "tap":
+			case "hold":
 				string[] a = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				var obj = GameObject.Find(a[0]);
 				var col = obj?.GetComponent<Collider>();
-				if (col == null) return "nothing to tap: " + a[0] + "\n";
+				if (col == null) return "nothing to " + w[0] + ": " + a[0] + "\n";
+				if (w[0] == "hold" && nums.Length != 2) return "hold NAME SECONDS\n";
 				Vector3? point = null;
 				if (a.Length == 4) point = new Vector3(nums[1], nums[2], nums[3]);
-				Engine.Press(col, point, Camera.main.WorldToScreenPoint(point ?? obj.transform.position));
+				Vector3 at = Camera.main.WorldToScreenPoint(point ?? obj.transform.position);
+				Engine.Press(col, point, at);
+				// a long press: the pointer stays down there
+				for (float t = 0; w[0] == "hold" && t < nums[1]; t += 0.5f) { Engine.Drag(at, at); Wait(0.5f); }
 				Wait(Settle);
 				break;
 			case "touch":
@@ -100,7 +105,7 @@ public class Host
 			case "pause": Engine.Pause(true); Wait(Step); break;
 			case "resume": Engine.Pause(false); Wait(Settle); break;
 			case "quit": Engine.Quit(); return "";
-			default: return "commands: screen, click TEXT|#N, type TEXT, tap NAME [X Y Z], touch X Y, drag X1 Y1 X2 Y2, key escape, wait SECONDS, pause, resume, quit\n";
+			default: return "commands: screen, click TEXT|#N, type TEXT, tap NAME [X Y Z], hold NAME SECONDS, touch X Y, drag X1 Y1 X2 Y2, key escape, wait SECONDS, pause, resume, quit\n";
 		}
 		Engine.Frame();
 		return Show();

@@ -508,7 +508,7 @@ namespace UnityEngine
 			}
 		}
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
-		public static void Quit() { Engine.quitting = true; }
+		public static void Quit() { Engine.Quit(); }
 		public static void LoadLevel(int index) { Engine.pendingScene = index; }
 		public static void LoadLevel(string name) { Engine.pendingScene = Engine.SceneIndex(name); }
 		public static AsyncOperation LoadLevelAsync(string name)

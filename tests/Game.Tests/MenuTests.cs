@@ -90,7 +90,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void FullResetStartsANewGameAndQuitEndsTheProgram()
+	public void FullResetStartsANewGameAndQuitSavesAndEndsTheProgram()
 	{
 		using var p = Play.Resumed();
 		p.Do("click Menu");
@@ -99,8 +99,10 @@ public class MenuTests
 		Assert.False(Play.C.loaded);
 		p.Do("click Next");
 		p.Do("click Start");
+		Play.C.data.money = 77;
 		p.Do("click Menu");
 		p.Do("click Quit");
 		Assert.True(p.Host.Quit);
+		Assert.Contains("\"money\":77", PlayerPrefs.GetString("pl"));
 	}
 }
