@@ -77,7 +77,7 @@ public class Play : IDisposable
 	{
 		var p = NewGame(clock);
 		p.Quit();
-		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + (clock ?? Noon).DayOfYear));
+		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"lastEventDay\":0", "\"lastEventDay\":" + p.clock.DayOfYear));
 		return new Play(false, clock, portrait);
 	}
 
