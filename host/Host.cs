@@ -73,6 +73,7 @@ public class Host
 			case "tap":
 			case "hold":
 				string[] a = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				if (a.Length == 0) return w[0] + (w[0] == "hold" ? " NAME SECONDS\n" : " NAME [X Y Z]\n");
 				var obj = GameObject.Find(a[0]);
 				var col = obj?.GetComponent<Collider>();
 				if (col == null) return "nothing to " + w[0] + ": " + a[0] + "\n";

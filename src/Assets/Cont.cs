@@ -765,7 +765,7 @@ public class Cont : MonoBehaviour {
 		int c = 1;
 		if (v < 0)
 			c = -1;
-		if (c < 0 || (c > 0 && data.money > v)) {
+		if (c < 0 || (c > 0 && data.money >= v)) {
 			StartCoroutine (ContinuePurchase (v, c));
 			return true;
 		} else {
@@ -2060,13 +2060,12 @@ public class Cont : MonoBehaviour {
 				csync = true;
 				Save ();
 				WWW syncWww = new WWW (
-					Uri.EscapeUriString (string.Format (server + "sync/set.php?log={0}&pass={1}&s1={2}&s2={3}&s3={4}", 
-						syncLog [0],
-						syncLog [1],
-						PlayerPrefs.GetString ("pl"),
-						PlayerPrefs.GetString ("date"),
-						PlayerPrefs.GetString ("assembly-info")
-					)
+					string.Format (server + "sync/set.php?log={0}&pass={1}&s1={2}&s2={3}&s3={4}", 
+						Uri.EscapeDataString (syncLog [0]),
+						Uri.EscapeDataString (syncLog [1]),
+						Uri.EscapeDataString (PlayerPrefs.GetString ("pl")),
+						Uri.EscapeDataString (PlayerPrefs.GetString ("date")),
+						Uri.EscapeDataString (PlayerPrefs.GetString ("assembly-info"))
 					)
 				);
 				yield return syncWww;
@@ -2103,11 +2102,11 @@ public class Cont : MonoBehaviour {
 				selectName = 0;
 				string url = null;
 				if (oldsn == 3) { //Регистрация
-					url = Uri.EscapeUriString(server + "sync/reg.php?log=" + syncLog [0]);
+					url = server + "sync/reg.php?log=" + Uri.EscapeDataString(syncLog [0]);
 				}else if (oldsn == 4 || oldsn == 0){//Вход в аккаунт или проверка
-					url = Uri.EscapeUriString(string.Format (server + "sync/getNum.php?log={0}&pass={1}", syncLog [0], syncLog [1]));
+					url = string.Format (server + "sync/getNum.php?log={0}&pass={1}", Uri.EscapeDataString(syncLog [0]), Uri.EscapeDataString(syncLog [1]));
 				}else if (oldsn == 5){//Смена пароля
-					url = Uri.EscapeUriString(string.Format (server + "sync/chpass.php?log={0}&pass={1}&npass={2}", syncLog [0], syncLog [1], syncLog [3]));
+					url = string.Format (server + "sync/chpass.php?log={0}&pass={1}&npass={2}", Uri.EscapeDataString(syncLog [0]), Uri.EscapeDataString(syncLog [1]), Uri.EscapeDataString(syncLog [3]));
 				}
 				url += "&t=" + UnityEngine.Random.value;
 				helpText [1] = "Loading...";

@@ -19,18 +19,18 @@ public class Loading:MonoBehaviour{
 			if(syncLog.Length > 3 && syncLog[0] != string.Empty && syncLog[1] != string.Empty){
 				loading = true;
 				string url = null;
-				url = System.Uri.EscapeUriString(string.Format(server + "getNum.php?log={0}&pass={1}", syncLog[0], syncLog[1]));
+				url = string.Format(server + "getNum.php?log={0}&pass={1}", System.Uri.EscapeDataString(syncLog[0]), System.Uri.EscapeDataString(syncLog[1]));
 				url += "&t=" + Random.value;
 				Debug.Log(server + "getNum.php?log=" + syncLog[0]);
 				WWW www = new WWW(url);
 				yield return www;
 				if (string.IsNullOrEmpty (www.error)) {
-					if(CheckCode(www.text) && CheckCode(syncLog[2]))
+					if(CheckCode(www.text) && (syncLog[2] == string.Empty || CheckCode(syncLog[2])))
 						if(syncLog[2].Length > 0 && int.Parse(www.text) > int.Parse(syncLog[2]) || syncLog[2] == string.Empty){
 							Debug.Log("load");
 							syncLog[2] = www.text;
 							for(var i = 0; i < saves.Length; i++){
-								url = System.Uri.EscapeUriString(string.Format(server + "get{2}.php?log={0}&pass={1}", syncLog[0], syncLog[1], (i + 1)));		
+								url = string.Format(server + "get{2}.php?log={0}&pass={1}", System.Uri.EscapeDataString(syncLog[0]), System.Uri.EscapeDataString(syncLog[1]), (i + 1));		
 								url += "&t=" + Random.value;
 								www = new WWW(url);
 								yield return www;
@@ -48,7 +48,7 @@ public class Loading:MonoBehaviour{
 	}
 
 	public bool CheckCode (string v) {
-		return v != "logerror" && v.Length < 7 && v.Length > 0;
+		return v != "logerror" && v.Length < 7 && v.Length > 0 && int.TryParse(v, out _);
 	}
 
 	public IEnumerator TextLoading () {

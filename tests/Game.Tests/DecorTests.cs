@@ -20,6 +20,7 @@ public class DecorTests
 			Assert.Equal(0, Play.C.posters[1].imageNum);
 			Assert.Equal("posterSunset", Play.C.posters[1].r.material.mainTexture.name);
 			// a long press on a hung poster moves it; Remove takes it down
+			Assert.Equal("hold NAME SECONDS\n", p.Do("hold"));
 			p.Do("hold Poster1 1.5");
 			p.Do("tap Poster1");
 			Assert.Contains("[Remove]", p.Do("wait 1"));

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -83,6 +85,7 @@ public class OnlineTests : IDisposable
 		p.Do("click OK");
 		p.Do("wait 2");
 		Play.C.data.money = 999;
+		Play.C.data.name = "Tom & Jerry";
 		Play.C.StartCoroutine(Play.C.Sync(0));
 		p.Do("wait 1");
 		// this device plays on without syncing, and its save number falls behind the account's
@@ -90,7 +93,38 @@ public class OnlineTests : IDisposable
 		p.Quit();
 		PlayerPrefs.SetString("sync", Sync[0] + ";" + Sync[1] + ";1;");
 		using (p = new Play(false))
+		{
 			Assert.Equal(999, Play.C.data.money);
+			Assert.Equal("Tom & Jerry", Play.C.data.name);
+		}
+		// no save number yet: the account's save is fetched too
+		PlayerPrefs.SetString("pl", PlayerPrefs.GetString("pl").Replace("\"money\":999", "\"money\":5"));
+		PlayerPrefs.SetString("sync", Sync[0] + ";" + Sync[1] + ";;");
+		using (p = new Play(false))
+			Assert.Equal(999, Play.C.data.money);
+		// a server that answers a short text that is no number: the room opens all the same
+		var busy = new TcpListener(IPAddress.Loopback, 0);
+		busy.Start();
+		new Thread(() => Answer(busy, "busy")) { IsBackground = true }.Start();
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)busy.LocalEndpoint).Port);
+		using (p = new Play(false))
+			Assert.NotNull(GameObject.Find("Room"));
+		busy.Stop();
+	}
+
+	static void Answer(TcpListener l, string text)
+	{
+		try
+		{
+			while (true)
+				using (var client = l.AcceptTcpClient())
+				{
+					var s = client.GetStream();
+					s.Read(new byte[8192]);
+					s.Write(System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + text.Length + "\r\nConnection: close\r\n\r\n" + text));
+				}
+		}
+		catch (SocketException) { }
 	}
 
 	[Fact]
@@ -132,7 +166,7 @@ public class OnlineTests : IDisposable
 		Play.C.Save();
 		Assert.Equal(name, PlayerPrefs.GetString("pl"));
 		p.Do("click Add comment");
-		p.Do("type The clock broke");
+		p.Do("type The clock The clock broke the #1 broke");
 		Assert.Contains("[Sent]", p.Do("click Send"));
 		var log = new List<string>();
 		Application.LogCallback keep = (m, s, t) => log.Add(m);
@@ -141,7 +175,7 @@ public class OnlineTests : IDisposable
 		tracker.bugNum = 1;
 		p.Do("wait 1");
 		Application.logMessageReceived -= keep;
-		Assert.Contains("The clock broke", log);
+		Assert.Contains("The clock The clock broke the #1 broke", log);
 		p.Exceptions.Clear();
 	}
 

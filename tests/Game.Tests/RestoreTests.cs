@@ -20,6 +20,11 @@ public class RestoreTests
 		Assert.Empty(shop[1].items);
 		Assert.Equal(10, RestoreScript.Restore(new[] { new GameSave { a = 10 } }, 2)[0].a);
 
+		// an older save without these arrays gets fresh entries
+		Assert.NotNull(RestoreScript.Restore((ShopSave[])null, 2)[1]);
+		Assert.NotNull(RestoreScript.Restore((GameSave[])null, 2)[1]);
+		Assert.NotNull(RestoreScript.Restore((Item[])null, 2)[1]);
+
 		float[] kept = { 1, 2, 3 };
 		Assert.Same(kept, RestoreScript.Restore(kept, 2));
 	}

@@ -71,7 +71,7 @@ public class Logs : MonoBehaviour
         errorReport = JsonUtility.ToJson(reportErrors);
         Debug.Log(errorReport);
 
-        string url = System.Uri.EscapeUriString(string.Format(server + "reg.php?log={0}&save={1}&l={2}", errorReport, saves, Localization.use.saveName)); //adresa
+        string url = string.Format(server + "reg.php?log={0}&save={1}&l={2}", System.Uri.EscapeDataString(errorReport), System.Uri.EscapeDataString(saves), System.Uri.EscapeDataString(Localization.use.saveName)); //adresa
 		WWW www = new WWW(url);
 		yield return www;
 
@@ -135,7 +135,7 @@ public class Logs : MonoBehaviour
 	{
         if (comments.Length > 1)
         {
-            string url = System.Uri.EscapeUriString(string.Format(server + "addComments.php?id={0}&comments={1}", reportID, comments));
+            string url = string.Format(server + "addComments.php?id={0}&comments={1}", reportID, System.Uri.EscapeDataString(comments));
             buttons[0].nameNum = 299;
             buttons[0].message = string.Empty;
             c.SetOption(buttons);

@@ -438,8 +438,8 @@ public class PC : MonoBehaviour
 		{
 			if (openItem != 0)
 			{
-				if (openMainItem != 0) BackCurrect(openItem, item[openMainItem - 1].item.Length - 2);
-				else if (openOrder) BackCurrect(openItem, cOrders.Length - 2);
+				if (openMainItem != 0 && !openOrder) BackCurrect(openItem, item[openMainItem - 1].item.Length - 2);
+				else if (openOrder) { BackCurrect(openItem, cOrders.Length - 2); openMainItem = 0; }
 				openItem = 0;
 			}
 			else if (openMainItem != 0)

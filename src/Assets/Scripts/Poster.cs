@@ -79,7 +79,7 @@ public class Poster : MonoBehaviour
 	{
 		int i = Cont.use.data.posters[num] - 1;
 		if (i == Cont.use.cPoster) i = -1;
-		if (i >= 0) r.material.SetTexture("_MainTex", Cont.use.pc.item[1].item[i].tex);
+		if (i >= 0) SetTexture(Cont.use.pc.item[1].item[i].tex);
 		else
 		{
 			r.enabled = false;

@@ -141,7 +141,7 @@ public class cat : MonoBehaviour
 			drop = (cAction == 5);
 			if (!drop)
 			{
-				SetSpeed(UnityEngine.Random.Range(1, 2));
+				SetSpeed(UnityEngine.Random.Range(1f, 2f));
 			}
 			else
 			{

@@ -73,7 +73,7 @@ public class Player : MonoBehaviour {
 				int sEffect=TimeCont.use.diffInSeconds;
 				if (sEffect > c.data.speedTime)
 					sEffect=(int) c.data.speedTime;
-				pMoney+=(int) Mathf.Round(sEffect / 30);
+				pMoney+=(int) Mathf.Round(sEffect / 30f);
 			}
 			if (pMoney > 0)
 				c.data.money+=pMoney;

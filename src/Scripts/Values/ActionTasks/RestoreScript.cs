@@ -82,7 +82,7 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 	{
 		if (RuntimeServices.op_Equality(v, null))
 		{
-			v = new ShopSave[num];
+			v = new ShopSave[0];
 		}
 		if (((Array)v).Length < num)
 		{
@@ -105,7 +105,7 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 	{
 		if (RuntimeServices.op_Equality(v, null))
 		{
-			v = new GameSave[num];
+			v = new GameSave[0];
 		}
 		if (((Array)v).Length < num)
 		{
@@ -128,7 +128,7 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 	{
 		if (RuntimeServices.op_Equality(v, null))
 		{
-			v = new Item[num];
+			v = new Item[0];
 		}
 		if (((Array)v).Length < num)
 		{

@@ -47,7 +47,7 @@ public partial class GameCont : MonoBehaviour
 
     public virtual void UpdateStat(int v)
     {
-        if (c.data.games[v] == null)
+        if (c.data.games != null && v < c.data.games.Length && c.data.games[v] == null)
             c.data.games[v] = new GameSave();
 
         if (c.data.games != null && v < c.data.games.Length && TimeCont.use.time != null)
