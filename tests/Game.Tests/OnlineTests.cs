@@ -166,7 +166,7 @@ public class OnlineTests : IDisposable
 		Play.C.Save();
 		Assert.Equal(name, PlayerPrefs.GetString("pl"));
 		p.Do("click Add comment");
-		p.Do("type The clock The clock broke the #1 broke");
+		p.Do("type The clock broke");
 		Assert.Contains("[Sent]", p.Do("click Send"));
 		var log = new List<string>();
 		Application.LogCallback keep = (m, s, t) => log.Add(m);
@@ -175,7 +175,7 @@ public class OnlineTests : IDisposable
 		tracker.bugNum = 1;
 		p.Do("wait 1");
 		Application.logMessageReceived -= keep;
-		Assert.Contains("The clock The clock broke the #1 broke", log);
+		Assert.Contains("The clock broke", log);
 		p.Exceptions.Clear();
 	}
 
