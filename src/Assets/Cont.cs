@@ -4,8 +4,6 @@ using Assets.SimpleAndroidNotifications;
 using System.Collections;
 using UnityEngine.Purchasing;
 using UnityEngine.Advertisements;
-using UnityScript.Lang;
-using Boo.Lang;
 
 [System.Serializable]
 public class Cont : MonoBehaviour {
@@ -831,7 +829,7 @@ public class Cont : MonoBehaviour {
 		StartCoroutine (ResetText(1));
 		string str = Localization.GetText (pc.co.actions [2].actions [v].nameNum);
 		if (tNum == 82)
-			str = str.Split (" "[0])[0];
+			str = str.Split (' ')[0];
 		actionEvents [0].@event.name = str;
 		actionEvents [0].@event.text = Localization.GetText (pc.co.actions [2].actions [v].aboutNum) + "\n" + Localization.GetText (tNum) + "?";
 		actionEvents [0].@event.answer [0].messageNum = v;
@@ -1098,7 +1096,7 @@ public class Cont : MonoBehaviour {
 					if (helpTextOption.Length < 3)
 						yT -= helpTextOption.Length * 0.25f * guiX;
 				} else if (helpTextOption.Length > 1) {
-					mX=3.5f / UnityBuiltins.parseFloat (helpTextOption.Length);
+					mX=3.5f / helpTextOption.Length;
 				} else {
 					mX=2;
 				}
@@ -1293,7 +1291,7 @@ public class Cont : MonoBehaviour {
 	
 	public string TextBox(string t, float y){
 		for (int i = 0; t != null && t != string.Empty && t.Length > 0 && i < t.Length; i++) {//Запрещенные символы в имени
-			if (t [i] == "'" [0] || t [i] == "\"" [0] || t [i] == "`" [0] || t [i] == ":" [0]) {
+			if (t [i] == '\'' || t [i] == '"' || t [i] == '`' || t [i] == ':') {
 				string q = string.Empty;
 				for (int n = 0; n < i; n++) {
 					q += t [n];
@@ -1515,7 +1513,7 @@ public class Cont : MonoBehaviour {
 		float cY = Screen.height / 2 - guiX;
 		if (v > max) {
 			max = v;
-			cY -= UnityBuiltins.parseFloat (max - 4) / 4 * guiX;
+			cY -= (max - 4) / 4f * guiX;
 		}
 		return new Vector2(cY, max);
 	}
@@ -2293,7 +2291,7 @@ public class Cont : MonoBehaviour {
 			};
 			SetPush ((int)mL, Localization.GetText (101));
 			if (data.eat.o && data.eat.t > 0 && data.eat.t < mL)//Заказ еды в холодильник
-				SetPush ((int)data.eat.t, string.Format (Localization.GetText (108), Localization.GetText (pc.co.actions [2].actions [data.cEat].nameNum).Split (" " [0])[0]));
+				SetPush ((int)data.eat.t, string.Format (Localization.GetText (108), Localization.GetText (pc.co.actions [2].actions [data.cEat].nameNum).Split (' ')[0]));
 			for (int i = 0; i < data.shop.Length; i++) {
 				for (int n = 0; n < data.shop [i].items.Length; n++) {
 					if (data.shop [i].items [n].o && data.shop [i].items [n].t > 0 && data.shop [i].items [n].t < mL) { //Сработает если заказ уже был сделан

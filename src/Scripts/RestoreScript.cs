@@ -1,28 +1,22 @@
 using System;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class RestoreScript : UnityEngine.MonoBehaviour
 {
-	public RestoreScript()
-	{
-	}
-
 	public static float[] Restore(float[] v, int num)
 	{
-		if (RuntimeServices.op_Equality(v, null))
+		if (v == null)
 		{
 			v = new float[num];
 		}
-		if (((Array)v).Length < num)
+		if (v.Length < num)
 		{
 			float[] array = v;
 			v = new float[num];
 			for (int i = 0; i < num; i++)
 			{
 				v[i] = default(float);
-				if (i < ((Array)array).Length)
+				if (i < array.Length)
 				{
 					v[i] = array[i];
 				}
@@ -34,18 +28,18 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 
 	public static int[] Restore(int[] v, int num)
 	{
-		if (RuntimeServices.op_Equality(v, null))
+		if (v == null)
 		{
 			v = new int[num];
 		}
-		if (((Array)v).Length < num)
+		if (v.Length < num)
 		{
 			int[] array = v;
 			v = new int[num];
 			for (int i = 0; i < num; i++)
 			{
 				v[i] = default(int);
-				if (i < ((Array)array).Length)
+				if (i < array.Length)
 				{
 					v[i] = array[i];
 				}
@@ -57,18 +51,18 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 
 	public static bool[] Restore(bool[] v, int num)
 	{
-		if (RuntimeServices.op_Equality(v, null))
+		if (v == null)
 		{
 			v = new bool[num];
 		}
-		if (((Array)v).Length < num)
+		if (v.Length < num)
 		{
 			bool[] array = v;
 			v = new bool[num];
 			for (int i = 0; i < num; i++)
 			{
 				v[i] = default(bool);
-				if (i < ((Array)array).Length)
+				if (i < array.Length)
 				{
 					v[i] = array[i];
 				}
@@ -80,18 +74,18 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 
 	public static ShopSave[] Restore(ShopSave[] v, int num)
 	{
-		if (RuntimeServices.op_Equality(v, null))
+		if (v == null)
 		{
 			v = new ShopSave[0];
 		}
-		if (((Array)v).Length < num)
+		if (v.Length < num)
 		{
 			ShopSave[] array = v;
 			v = new ShopSave[num];
 			for (int i = 0; i < num; i++)
 			{
 				v[i] = new ShopSave();
-				if (i < ((Array)array).Length)
+				if (i < array.Length)
 				{
 					v[i] = array[i];
 				}
@@ -103,18 +97,18 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 
 	public static GameSave[] Restore(GameSave[] v, int num)
 	{
-		if (RuntimeServices.op_Equality(v, null))
+		if (v == null)
 		{
 			v = new GameSave[0];
 		}
-		if (((Array)v).Length < num)
+		if (v.Length < num)
 		{
 			GameSave[] array = v;
 			v = new GameSave[num];
 			for (int i = 0; i < num; i++)
 			{
 				v[i] = new GameSave();
-				if (i < ((Array)array).Length)
+				if (i < array.Length)
 				{
 					v[i] = array[i];
 				}
@@ -126,18 +120,18 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 
 	public static Item[] Restore(Item[] v, int num)
 	{
-		if (RuntimeServices.op_Equality(v, null))
+		if (v == null)
 		{
 			v = new Item[0];
 		}
-		if (((Array)v).Length < num)
+		if (v.Length < num)
 		{
 			Item[] array = v;
 			v = new Item[num];
 			for (int i = 0; i < num; i++)
 			{
 				v[i] = new Item();
-				if (i < ((Array)array).Length)
+				if (i < array.Length)
 				{
 					v[i] = array[i];
 				}
@@ -145,9 +139,5 @@ public class RestoreScript : UnityEngine.MonoBehaviour
 			UnityEngine.Debug.Log("Restored Item");
 		}
 		return v;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,8 +1,5 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
-using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -22,10 +19,6 @@ public class TimeCont : MonoBehaviour
     public static TimeCont use;
 
     public float timer;
-
-    public TimeCont()
-    {
-    }
 
     public virtual void Awake()
     {
@@ -50,8 +43,8 @@ public class TimeCont : MonoBehaviour
         if (PlayerPrefs.HasKey("date"))
         {
             int[] numArray = new int[5];
-            string[] strArray = PlayerPrefs.GetString("date").Split(new char[] { ";"[0] });
-            for (int i = 0; i < ((Array)numArray).Length && ((Array)strArray).Length - 1 == ((Array)numArray).Length; i++)
+            string[] strArray = PlayerPrefs.GetString("date").Split(';');
+            for (int i = 0; i < numArray.Length && strArray.Length - 1 == numArray.Length; i++)
             {
                 numArray[i] = Convert.ToInt32(strArray[i]);
             }
@@ -63,7 +56,7 @@ public class TimeCont : MonoBehaviour
 
     public virtual void SaveDate()
     {
-        string saveDateString = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)time.Year, ";"), (object)time.DayOfYear), ";"), (object)time.Hour), ";"), (object)time.Minute), ";"), (object)time.Second), ";");
+        string saveDateString = time.Year + ";" + time.DayOfYear + ";" + time.Hour + ";" + time.Minute + ";" + time.Second + ";";
         PlayerPrefs.SetString("date", saveDateString);
     }
 
@@ -72,7 +65,7 @@ public class TimeCont : MonoBehaviour
         diffInSeconds = (int)time.Subtract(oldTime).TotalSeconds;
         if (diffInSeconds < 0)
         {
-            UnityEngine.Debug.Log(RuntimeServices.op_Addition("Time Error: ", (object)diffInSeconds));
+            UnityEngine.Debug.Log("Time Error: " + diffInSeconds);
             if (diffInSeconds < -3600)
             {
                 diffInSeconds = 0;
@@ -82,10 +75,5 @@ public class TimeCont : MonoBehaviour
             diffInSeconds = 0;
         }
         yield break;
-    }
-
-
-    public virtual void Main()
-    {
     }
 }

@@ -268,6 +268,4 @@ public class EventsCont:MonoBehaviour {
 		c.eatBag.SetActive(true);
 		EndEvent(8);
 	}
-	
-	void Main () {}
 }

@@ -15,7 +15,7 @@ public class Loading:MonoBehaviour{
 		async.allowSceneActivation = false;
 		StartCoroutine(TextLoading());
 		if(PlayerPrefs.HasKey("sync")){
-			syncLog = PlayerPrefs.GetString("sync").Split(";"[0]);
+			syncLog = PlayerPrefs.GetString("sync").Split(';');
 			if(syncLog.Length > 3 && syncLog[0] != string.Empty && syncLog[1] != string.Empty){
 				loading = true;
 				string url = null;
@@ -69,6 +69,4 @@ public class Loading:MonoBehaviour{
 			yield return new WaitForSeconds(0.03f);
 		}
 	}
-	
-	void Main () {}
 }

@@ -49,7 +49,7 @@ public class Localization:MonoBehaviour{
 					break;
 				}
 		currentFile = (TextAsset)Resources.Load(folder + "/" + saveName);
-		text = currentFile.text.Split("\n"[0]);
+		text = currentFile.text.Split('\n');
 	}
 
 	static public string GetText (int v) {
@@ -61,6 +61,4 @@ public class Localization:MonoBehaviour{
 	static public string[] GetArray (int v, string s) {
 		return use.text[v - 1].Split(s[0]);
 	}
-	
-	void Main () {}
 }

@@ -4,14 +4,10 @@ using UnityEngine;
 public class Error{
 	public string name;
 	public string stack;
-
-	public Error(){}
 }
 
 [System.Serializable]
 public class MainError{
 	public string version;
 	public Error[] errors;
-
-	public MainError(){}
 }

@@ -33,6 +33,4 @@ public class Figure : MonoBehaviour
 	}
 	
 	public virtual void ResetOld () {oldFigure = num;}
-	
-	public virtual void Main () {}
 }

@@ -84,7 +84,7 @@ public class Logs : MonoBehaviour
 			c.bigOptionButton = true; c.blockButton = true;
 			if (string.IsNullOrEmpty(www.error) && www.text != "reporterror")
 			{
-				string[] t = www.text.Split(';'.ToString()[0]);
+				string[] t = www.text.Split(';');
 				string dt = null;
 				for (var d = 0; d < t.Length; d++)  dt = dt + d + ": " + t[d] + "\n";
 				Debug.Log(dt);
@@ -117,7 +117,7 @@ public class Logs : MonoBehaviour
 	public virtual string DeleteCh(string v)
 	{
 		string los = null;
-		for (int i = 0; i < v.Length; i++) if (v[i] != '\''.ToString()[0] && v[i] != '"'.ToString()[0]) los += v[i];
+		for (int i = 0; i < v.Length; i++) if (v[i] != '\'' && v[i] != '"') los += v[i];
 		return los;
 	}
 

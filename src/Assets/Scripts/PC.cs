@@ -460,6 +460,4 @@ public class PC : MonoBehaviour
 		line = v - 1;
 		if (line > l) line = l;
 	}
-	
-	public virtual void Main () {}
 }

@@ -88,6 +88,4 @@ public class Poster : MonoBehaviour
 		imageNum = i;
 		ResetColor();
 	}
-	
-	public virtual void Main () {}
 }

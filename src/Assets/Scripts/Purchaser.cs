@@ -63,7 +63,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 			if (products[i].product != null)
 			{
 				string name = products[i].product.metadata.localizedTitle;
-                if (Application.platform == RuntimePlatform.Android) name = name.Split('('.ToString()[0])[0];
+                if (Application.platform == RuntimePlatform.Android) name = name.Split('(')[0];
                 else name += " ";
                 products[i].name = name;
 				products[i].price = products[i].product.metadata.localizedPriceString;

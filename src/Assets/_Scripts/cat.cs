@@ -17,10 +17,6 @@ public class cat : MonoBehaviour
 	private Vector3 guiX;
 	private bool drop;
 	
-	public cat()
-	{
-	}
-	
 	public virtual void Start()
 	{
 		PlusSortingOrder(-10);
@@ -35,15 +31,15 @@ public class cat : MonoBehaviour
 				transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
 				if (!(transform.position.x >= target.x))
 				{
-					Vector3 _localScale = transform.localScale;
-					_localScale.x = -0.75f;
-					transform.localScale = _localScale;
+					Vector3 scale = transform.localScale;
+					scale.x = -0.75f;
+					transform.localScale = scale;
 				}
 				else if (transform.position.x != target.x)
 				{
-					Vector3 _localScale2 = transform.localScale;
-					_localScale2.x = 0.75f;
-					transform.localScale = _localScale2;
+					Vector3 scale = transform.localScale;
+					scale.x = 0.75f;
+					transform.localScale = scale;
 				}
 			}
 			else
@@ -247,8 +243,7 @@ public class cat : MonoBehaviour
 
 	public virtual void PlusSortingOrder(int v)
 	{
-		SpriteRenderer[] array = allSprite;
-		foreach (SpriteRenderer spriteRenderer in array)
+		foreach (SpriteRenderer spriteRenderer in allSprite)
 		{
 			spriteRenderer.sortingOrder += v;
 		}

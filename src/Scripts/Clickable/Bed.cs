@@ -1,16 +1,10 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class bed : UnityEngine.MonoBehaviour
 {
 	public ClickObject co;
-
-	public bed()
-	{
-	}
 
 	public virtual IEnumerator ObjectAnswer()
 	{
@@ -38,9 +32,5 @@ public class bed : UnityEngine.MonoBehaviour
 		{
 			Cont.use.player.playerSettings[3].guiCurrect.y = 2;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

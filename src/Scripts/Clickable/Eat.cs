@@ -1,16 +1,10 @@
 using System;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
 public class eat : MonoBehaviour
 {
 	public bool coffee;
-
-	public eat()
-	{
-	}
 
 	public virtual void OnMouseDown()
 	{
@@ -25,9 +19,5 @@ public class eat : MonoBehaviour
 				Cont.use.EventStart(3);
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -9,20 +7,13 @@ public class lamp : MonoBehaviour
 {
 	public ClickObject co;
 
-	public int actionNum;
+	public int actionNum = 2;
 
-	public int actionNum2;
+	public int actionNum2 = -1;
 
 	public GameObject lv;
 
-	public int saveNum;
-
-	public lamp()
-	{
-		actionNum = 2;
-		actionNum2 = -1;
-		saveNum = -1;
-	}
+	public int saveNum = -1;
 
 	public virtual IEnumerator Start()
 	{
@@ -62,9 +53,5 @@ public class lamp : MonoBehaviour
 	public virtual Action GetAction()
 	{
 		return (actionNum2 != -1) ? co.actions[actionNum].actions[actionNum2] : co.actions[actionNum];
-	}
-
-	public virtual void Main()
-	{
 	}
 }

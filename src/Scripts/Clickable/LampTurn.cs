@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -10,10 +8,6 @@ public class lampTurn : MonoBehaviour
 	public GameObject lightObj;
 
 	public GameObject lampMesh;
-
-	public lampTurn()
-	{
-	}
 
 	public virtual void ObjectAnswer()
 	{
@@ -29,9 +23,5 @@ public class lampTurn : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 		Cont.use.data.lamp = v;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

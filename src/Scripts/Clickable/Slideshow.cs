@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -9,16 +7,11 @@ public class slideshow : MonoBehaviour
 {
 	public Texture[] tex;
 
-	public float interval;
+	public float interval = 0.03f;
 
 	private int eventNum;
 
 	public Material mat;
-
-	public slideshow()
-	{
-		interval = 0.03f;
-	}
 
 	public virtual void OnEnable()
 	{
@@ -29,9 +22,9 @@ public class slideshow : MonoBehaviour
 	public virtual IEnumerator Slide()
 	{
 		int cEvent = eventNum;
-		for (int i = 0; i < ((Array)tex).Length; i++)
+		for (int i = 0; i < tex.Length; i++)
 		{
-			if (((Array)tex).Length > i && eventNum == cEvent && tex[i] != null && enabled)
+			if (tex.Length > i && eventNum == cEvent && tex[i] != null && enabled)
 			{
 				if (mat == null)
 				{
@@ -46,9 +39,5 @@ public class slideshow : MonoBehaviour
 		{
 			OnEnable();
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,6 +1,4 @@
 using System;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -10,10 +8,6 @@ public class Thunderstorm : MonoBehaviour
 
 	public Renderer r;
 
-	public Thunderstorm()
-	{
-	}
-
 	public virtual void Update()
 	{
 		timer -= Time.deltaTime;
@@ -22,9 +16,5 @@ public class Thunderstorm : MonoBehaviour
 		{
 			timer = UnityEngine.Random.Range(7, 15);
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

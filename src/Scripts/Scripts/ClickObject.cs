@@ -382,6 +382,4 @@ public class ClickObject : MonoBehaviour
 	{
 		return menu;
 	}
-	public virtual void Main()
-	{}
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -9,22 +7,16 @@ public class fps : MonoBehaviour
 {
 	public int lr;
 
-	private float currentTime;
+	private float currentTime = 0.1f;
 
 	public float[] fpss;
 
 	[NonSerialized]
 	public static fps use;
 
-	public bool showFPS;
+	public bool showFPS = true;
 
 	private float fpsSum;
-
-	public fps()
-	{
-		currentTime = 0.1f;
-		showFPS = true;
-	}
 
 	public virtual void Start()
 	{
@@ -34,7 +26,7 @@ public class fps : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		fpsSum = 0;
-		if (((Array)fpss).Length != 0)
+		if (fpss.Length != 0)
 		{
 			StartCoroutine_Auto(FPS());
 		}
@@ -47,13 +39,13 @@ public class fps : MonoBehaviour
 
 	public virtual IEnumerator FPS()
 	{
-		for (int i = 0; i < ((Array)fpss).Length; i++)
+		for (int i = 0; i < fpss.Length; i++)
 		{
 			fpss[i] = Time.timeScale / Time.deltaTime;
 			fpsSum += fpss[i];
 			yield return new WaitForSeconds(Time.deltaTime);
 		}
-		lr = (int)Mathf.Round(fpsSum / ((Array)fpss).Length);
+		lr = (int)Mathf.Round(fpsSum / fpss.Length);
 		OnEnable();
 	}
 
@@ -61,11 +53,7 @@ public class fps : MonoBehaviour
 	{
 		if (showFPS && lr != 0)
 		{
-			GUI.Label(new Rect((float)10, (float)(Screen.height - 30), (float)200, (float)50), RuntimeServices.op_Addition("FPS: ", (object)lr));
+			GUI.Label(new Rect(10, Screen.height - 30, 200, 50), "FPS: " + lr);
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -692,7 +692,4 @@ public class Player : MonoBehaviour {
 		c.SetAction(null);
 		cAction2=0;
 	}
-
-	public virtual void Main () {
-	}
 }

@@ -3,8 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class PaperDetect : MonoBehaviour
 {
-    public PaperDetect() {}
-
 	// Use this for initialization
 	public virtual void Start() {}
 	

@@ -8,8 +8,6 @@ public class clock : MonoBehaviour
 	public Texture earth;
 	float secondTarget;
 
-	public clock() {}
-
 	public virtual void Start()
 	{
 		if (TimeCont.use.time.DayOfYear == 112)
