@@ -179,7 +179,7 @@ public class Cont : MonoBehaviour {
 		};
 		string s = PlayerPrefs.GetString ("pl"); //Чтение сохранения
 		if (testSave != string.Empty) s = testSave;
-		if (s != string.Empty && s != "") { //Игровые переменные
+		if (s != string.Empty) { //Игровые переменные
 			print (s);
 			s = s.Replace ("\"stat\":", "\"s\":");//Перевод сохранения из перемееных класса StateButtons в int с поддержкой флагов в сохранении
 			s = s.Replace ("\"order\":", "\"o\":");	
@@ -205,7 +205,7 @@ public class Cont : MonoBehaviour {
 		data.figures = RestoreScript.Restore (data.figures, figures.Length);
 		data.events = RestoreScript.Restore (data.events, ((EventsCont)GetComponent (typeof(EventsCont))).events.Length);
 		data.shop [3].items [0].s = true; //Стол на стандартном значении
-		if (data.lampStat == null || null == data.lampStat || data.lampStat.Length == 0 ) {//Лампы
+		if (data.lampStat == null || data.lampStat.Length == 0 ) {//Лампы
 			data.lampStat = new bool[2];
 			print ("lampStat Restored");
 		};
@@ -329,8 +329,7 @@ public class Cont : MonoBehaviour {
 				if (!PlayerPrefs.HasKey ("city"))
 					StartCoroutine (DetectCity ());
 				if (!string.IsNullOrEmpty (city)) {
-					WWW www2 = null;
-					www2 = new WWW (server + "weather/weather.php?city='" + city + "'");
+					WWW www2 = new WWW (server + "weather/weather.php?city='" + city + "'");
 					yield return www2;
 					if (string.IsNullOrEmpty (www2.error) && www2.text.Length < 20) {
 						cWeather.name = www2.text;
@@ -387,8 +386,7 @@ public class Cont : MonoBehaviour {
 	}
 	public IEnumerator DetectCity(){
 		city = string.Empty;
-		WWW www2 = null;
-		www2 = new WWW ("http://ip-api.com/json?fields=city");
+		WWW www2 = new WWW ("http://ip-api.com/json?fields=city");
 		yield return www2;
 		if (string.IsNullOrEmpty (www2.error)) {
 			LoadCity data1 = (LoadCity)JsonUtility.FromJson (www2.text, typeof(LoadCity));
@@ -1290,7 +1288,7 @@ public class Cont : MonoBehaviour {
 	}
 	
 	public string TextBox(string t, float y){
-		for (int i = 0; t != null && t != string.Empty && t.Length > 0 && i < t.Length; i++) {//Запрещенные символы в имени
+		for (int i = 0; t != null && i < t.Length; i++) {//Запрещенные символы в имени
 			if (t [i] == '\'' || t [i] == '"' || t [i] == '`' || t [i] == ':') {
 				string q = string.Empty;
 				for (int n = 0; n < i; n++) {
@@ -1417,14 +1415,12 @@ public class Cont : MonoBehaviour {
 			}else if (size.y > Screen.height / 2.5f) {
 				coof *= 1.35f;
 			};
-			float cG = a;
 			Color cCol = GUI.color;
-			cCol.a = cG;
+			cCol.a = a;
 			GUI.color = cCol;
 			GUI.Label(new Rect(pos.x, pos.y + guiX * coof, size.x, guiX), t, TextStyle);
-			int t1 = 1;
 			cCol = GUI.color;
-			cCol.a = t1;
+			cCol.a = 1;
 			GUI.color = cCol;
 		}
 	}
@@ -1436,15 +1432,13 @@ public class Cont : MonoBehaviour {
 		if (cTime == 0) {
 			a *= 1.5f; //Если день - прозрачнее
 		};
-		float cG = a;
 		Color cCol = GUI.color;
-		cCol.a = cG;
+		cCol.a = a;
 		GUI.color = cCol;
 	}
 
 	public void MenuRenderer(Action[] v, string title){ //Рендерер подменю
-		int max;
-		max = v.Length;
+		int max = v.Length;
 		for (int i = 0; i < v.Length; i++) {
 			if (v [i].hide)
 				max--;
@@ -1452,8 +1446,7 @@ public class Cont : MonoBehaviour {
 		float y = RenderCenterWindow (max, title);
 		if (windowY.x == windowY.y) { //Когда окно останавливается
 			BackButton(y);
-			float sizeXOne;
-			sizeXOne = 0;
+			float sizeXOne = 0;
 			float cY = 0;
 			for (int i = 0; i < v.Length; i++) {
 				if (!v [i].hide) {
@@ -2092,8 +2085,7 @@ public class Cont : MonoBehaviour {
 			selectName = 2 + v;
 			syncError = false;
 		} else if (v == 4) {
-			Action temp = menuButtons [0].submenu [4].submenu [0];
-			temp.hide = (CheckSync () || selectName == 3 && syncLog [0] != string.Empty) && !syncError;
+			menuButtons [0].submenu [4].submenu [0].hide = (CheckSync () || selectName == 3 && syncLog [0] != string.Empty) && !syncError;
 			menuButtons [0].submenu [4].submenu [1].hide = menuButtons [0].submenu [4].submenu [0].hide;
 			if (menuButtons [0].submenu [4].submenu [0].hide) {//При нажатии на соответственную кнопку
 				int oldsn = selectName;
@@ -2242,7 +2234,7 @@ public class Cont : MonoBehaviour {
 			PlayerPrefs.SetString ("pl", data1);
 			string str = null;
 			for (int i = 0; i < Purchaser.use.products.Length*4; i++) {
-				if (i % 4 == 0 || i == 0) {
+				if (i % 4 == 0) {
 					str += Purchaser.use.products [i/4].save;
 				} else {
 					str += UnityEngine.Random.Range (0, Purchaser.use.products.Length); //Шифровка сохранения покупок, для защиты от перезаписи

@@ -116,9 +116,9 @@ public class Logs : MonoBehaviour
 
 	public virtual string DeleteCh(string v)
 	{
-		string los = null;
-		for (int i = 0; i < v.Length; i++) if (v[i] != '\'' && v[i] != '"') los += v[i];
-		return los;
+		string result = null;
+		for (int i = 0; i < v.Length; i++) if (v[i] != '\'' && v[i] != '"') result += v[i];
+		return result;
 	}
 
 	public virtual void AddComments()// add comment to bug report

@@ -190,7 +190,7 @@ public class PC : MonoBehaviour
 					x = v[i - 1].texDiff * Cont.guiX;
 					if (openItem == i || !(r.x < Screen.width/2 - Cont.guiX * 1.675f)) // may be render
 					{
-						object o = null;
+						bool o = false;
 						if (r.x <= Screen.width/2 + Cont.guiX * 0.6f)
 						{
 							GUI.Label(new Rect(r.x, r.y + Cont.guiX * 1.275f, r.width, r.height - Cont.guiX * 0.5f), Localization.GetText(v[i - 1].nameNum));
@@ -262,7 +262,7 @@ public class PC : MonoBehaviour
 								GUI.DrawTextureWithTexCoords(new Rect(r.x + x, r.y, newWidth, r.height), v[i - 1].tex, new Rect(0, 0, newWidth / Cont.guiX / (1.25f - v[i - 1].texDiff * 2), 1));
 							}
 						}
-						if (o != null && (bool)o) // check to open
+						if (o) // check to open
 						{
 							if (v[i - 1].message == string.Empty)
 							{

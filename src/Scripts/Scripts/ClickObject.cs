@@ -131,7 +131,7 @@ public class ClickObject : MonoBehaviour
 				speedRenderer = !(nootropNum == 0);
 				if (objNameNum != 0)
 					objName = Localization.GetText(objNameNum);
-				RenderSelectAction((ObjectAction[])actions, objName, false);
+				RenderSelectAction(actions, objName, false);
 				speedRenderer = false;
 				
 				if (guiX!=0 && cChildAction==-1)
@@ -150,10 +150,10 @@ public class ClickObject : MonoBehaviour
 						c.cCurrect.x += Cont.guiX*2;
 					else c.cCurrect.x -= Cont.guiX*2;
 					
-					AddYCCurrect((Action[])actions, cChildAction);
+					AddYCCurrect(actions, cChildAction);
 					c.cCurrect.y += actions[cChildAction].childActionYSide*Cont.guiX*0.525f;
 					
-					RenderSelectAction((ObjectAction[])actions[cChildAction].actions,
+					RenderSelectAction(actions[cChildAction].actions,
 					                   Localization.GetText(actions[cChildAction].nameNum),
 					                   actions[cChildAction].childActionYSide != 0);
 					
@@ -172,7 +172,7 @@ public class ClickObject : MonoBehaviour
 							c.cCurrect.x += Cont.guiX*2;
 						else c.cCurrect.x -= Cont.guiX*2;
 						
-						AddYCCurrect((Action[])actions[cChildAction].actions, cChildAction2);
+						AddYCCurrect(actions[cChildAction].actions, cChildAction2);
 						c.cCurrect.y += actions[cChildAction].actions[cChildAction2].childActionYSide*Cont.guiX*0.525f;
 						
 						RenderSelectAction(actions[cChildAction].actions[cChildAction2].actions,
@@ -243,25 +243,25 @@ public class ClickObject : MonoBehaviour
 						                   		c.cCurrect.y -Cont.guiX*0.025f, Cont.guiX*0.4f, Cont.guiX*0.4f);
 								else
 								{
-									float proitn = 0;
+									float leftShift = 0;
 									int plus = -1;
 									int ySide = v[i].childActionYSide;
-									if (!(coof >= 0)) proitn = 0.1f;
+									if (!(coof >= 0)) leftShift = 0.1f;
 									if (ySide < 0)
 									{
 										ySide *= -1;
 										plus=1;
 									}
-									arrowRect = new Rect(c.cCurrect.x + Cont.guiX*(0.65f+proitn) - Cont.guiX*coof,
+									arrowRect = new Rect(c.cCurrect.x + Cont.guiX*(0.65f+leftShift) - Cont.guiX*coof,
 											c.cCurrect.y -Cont.guiX*0.025f + v[i].childActionYSide*Cont.guiX*0.525f,
 											Cont.guiX*0.3f, Cont.guiX*0.4f);
 									
 									for (int index=0;index < ySide; index++)
-										GUI.DrawTexture(new Rect(c.cCurrect.x + Cont.guiX*(0.665f-proitn*1.4f) - Cont.guiX*coof,
+										GUI.DrawTexture(new Rect(c.cCurrect.x + Cont.guiX*(0.665f-leftShift*1.4f) - Cont.guiX*coof,
 												c.cCurrect.y +Cont.guiX*0.175f + (v[i].childActionYSide+(plus-1)*0.5f+index*plus)*Cont.guiX*0.525f,
 												Cont.guiX*0.525f, Cont.guiX*0.525f), c.guiTex[18]);
 									
-									GUI.DrawTexture(new Rect(c.cCurrect.x + Cont.guiX*(0.93f-proitn*3) - Cont.guiX*coof,
+									GUI.DrawTexture(new Rect(c.cCurrect.x + Cont.guiX*(0.93f-leftShift*3) - Cont.guiX*coof,
 										c.cCurrect.y -Cont.guiX*0.082f, Cont.guiX*0.15f, Cont.guiX*0.5f), c.guiTex[19]);
 								}
 								GUI.DrawTexture(arrowRect, arrow);

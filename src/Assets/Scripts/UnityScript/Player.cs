@@ -351,19 +351,19 @@ public class Player : MonoBehaviour {
 					Color color=GUI.color;
 					color.a=c.guiColor.a;
 					GUI.color=color;
-					int blob2=1;
+					int arrow=1;
 					if (states[i].coof < 0)
 					{
 						if (states[i].coof > -states[i].speedCoof)
-							blob2=2;
+							arrow=2;
 						else
-							blob2=4;
+							arrow=4;
 					}
 					else if ((work && c.pc.pcNum != 3) || ((darkness || games) && i == 1) || (c.data.doorEvent > 0 && i == 2))
-						blob2=3;
-					GUI.DrawTexture(new Rect(singleX + Cont.guiX * 0.375f, c.cCurrect.y - Cont.guiX * 0.025f, Cont.guiX * 0.35f, Cont.guiX * 0.35f), c.guiTex[blob2]);
+						arrow=3;
+					GUI.DrawTexture(new Rect(singleX + Cont.guiX * 0.375f, c.cCurrect.y - Cont.guiX * 0.025f, Cont.guiX * 0.35f, Cont.guiX * 0.35f), c.guiTex[arrow]);
 					if (c.data.doorEvent > 0 && i == 2)
-						GUI.DrawTexture(new Rect(singleX + Cont.guiX * 0.65f, c.cCurrect.y - Cont.guiX * 0.025f, Cont.guiX * 0.35f, Cont.guiX * 0.35f), c.guiTex[blob2]);
+						GUI.DrawTexture(new Rect(singleX + Cont.guiX * 0.65f, c.cCurrect.y - Cont.guiX * 0.025f, Cont.guiX * 0.35f, Cont.guiX * 0.35f), c.guiTex[arrow]);
 					if (GUI.Button(new Rect(singleX + Cont.guiX * 0.075f, c.cCurrect.y - Cont.guiX * 0.025f, Cont.guiX * 0.35f, Cont.guiX * 0.35f), states[i].tex))
 					{
 						c.helpText[0]=Localization.GetText(states[i].nameNum);

@@ -83,7 +83,7 @@ public class CameraCont : MonoBehaviour
 
     public float Scroll(int dir, float v, Vector2 limit, float speed, bool shiftStat)
     {
-        float input = new float();
+        float input = 0;
 
         if (Input.GetMouseButton(0))
         {
@@ -212,7 +212,7 @@ public class CameraCont : MonoBehaviour
 
     public void ResetCameraPos()
     {
-        float v = new float();
+        float v = 0;
 
         if (scrollStat == true)
             v = Cont.use.player.transform.position.x;

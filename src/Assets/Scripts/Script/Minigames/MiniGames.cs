@@ -94,10 +94,10 @@ public partial class GameCont : MonoBehaviour
             {
                 c.data.games[cGame].d = TimeCont.use.time.DayOfYear;
                 c.helpText[0] = Localization.GetText(games[cGame].nameNum);
-                c.helpText[1] = string.Format(Localization.GetText(295), c.data.games[cGame].p + c.Space() + c.TextCase((float)c.data.games[cGame].p, Localization.GetArray(291, ";")), "10") + "\n" + string.Format(Localization.GetText(192), Localization.GetText(16), (c.data.games[cGame].p * 2) + "%");
+                c.helpText[1] = string.Format(Localization.GetText(295), c.data.games[cGame].p + c.Space() + c.TextCase(c.data.games[cGame].p, Localization.GetArray(291, ";")), "10") + "\n" + string.Format(Localization.GetText(192), Localization.GetText(16), (c.data.games[cGame].p * 2) + "%");
 
-                int pCash = c.data.games[cGame].p * 2;
-                StartCoroutine(c.player.PlusStates(2, pCash));
+                int pMood = c.data.games[cGame].p * 2;
+                StartCoroutine(c.player.PlusStates(2, pMood));
                 UpdateStat(cGame);
             }
 
@@ -151,8 +151,8 @@ public partial class GameCont : MonoBehaviour
 
     public virtual void UpdatePText()
     {
-        c.helpText[2] = "<b>" + c.data.games[cGame].p + c.Space() + c.TextCase((float)c.data.games[cGame].p, Localization.GetArray(291, ";")) + "</b>/" +
-            c.data.games[cGame].a + c.Space() + c.TextCase((float)c.data.games[cGame].a, Localization.GetArray(292, ";"));
+        c.helpText[2] = "<b>" + c.data.games[cGame].p + c.Space() + c.TextCase(c.data.games[cGame].p, Localization.GetArray(291, ";")) + "</b>/" +
+            c.data.games[cGame].a + c.Space() + c.TextCase(c.data.games[cGame].a, Localization.GetArray(292, ";"));
     }
 
     public virtual void OnGUI()
