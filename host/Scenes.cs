@@ -5,7 +5,7 @@ using UnityEngine.Purchasing;
 // Stand-in for the night-vision image effect: only its enabled flag is used
 public class NightVision : MonoBehaviour { }
 
-// The two scenes, built in code as the Unity editor would have saved them (shared/scene.md)
+// The two scenes, built in code as the Unity editor would have saved them
 public static class Scenes
 {
 	public static void Register()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J23 camera and small effects
+// camera and small effects
 public class CameraTests
 {
 	static Transform Cam => Camera.main.transform;

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J8 decorate and dress, J9 sleep and pillows
+// decorate and dress, sleep and pillows
 public class DecorTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// J12 daily events and visitors, J11 cat
+// daily events and visitors, cat
 public class EventTests
 {
 	[Fact]

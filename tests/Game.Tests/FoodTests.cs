@@ -1,6 +1,6 @@
 using Xunit;
 
-// J6 food
+// food
 public class FoodTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// J10 light and day, J22 clock
+// light and day, clock
 public class LightTests
 {
 	[Fact]

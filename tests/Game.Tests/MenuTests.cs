@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J15 menu and settings
+// menu and settings
 public class MenuTests
 {
 	[Fact]

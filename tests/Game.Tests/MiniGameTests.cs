@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// J21 the paper-throw mini-game
+// the paper-throw mini-game
 public class MiniGameTests
 {
 	// where to touch so that the throw lands in the bin against the fan's wind (the arm's own rules)

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J13 money, J14 pills
+// money, pills
 public class MoneyTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J3 needs and death
+// needs and death
 public class NeedsTests
 {
 	[Fact]

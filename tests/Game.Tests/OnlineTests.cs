@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J16 account sync, J17 weather, J18 error reports: the server stand-in on a free port, reached through http_proxy
+// account sync, weather, error reports: the server stand-in on a free port, reached through http_proxy
 public class OnlineTests : IDisposable
 {
 	readonly Server server = new Server(0, "London");

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J5 the PC: work, internet, games
+// the PC: work, internet, games
 public class PCTests
 {
 	static Play AtThePC(int model = 0)

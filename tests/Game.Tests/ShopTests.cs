@@ -1,6 +1,6 @@
 using Xunit;
 
-// J7 the shop on the PC
+// the shop on the PC
 public class ShopTests
 {
 	static Play InTheShop(int money) => Play.InTheShop(() => Play.C.data.money = money);

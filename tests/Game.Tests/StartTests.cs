@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J1 start, J2 save and resume, J4 walk and act
+// start, save and resume, walk and act
 public class StartTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// J19 store, J14 ad reward, J20 notifications
+// store, ad reward, notifications
 public class StoreTests
 {
 	static void Buy(int product) => Purchaser.use.ProcessPurchase(new PurchaseEventArgs(Purchaser.use.products[product].product));
