@@ -48,7 +48,7 @@ public class TimeCont : MonoBehaviour
             {
                 numArray[i] = Convert.ToInt32(strArray[i]);
             }
-            oldTime = new System.DateTime(numArray[0], 1, 1, numArray[2], numArray[3], numArray[4]).AddDays((double)(numArray[1] - 1d));
+            oldTime = new System.DateTime(numArray[0], 1, 1, numArray[2], numArray[3], numArray[4]).AddDays(numArray[1] - 1d);
             oldTimeText = oldTime.ToString();
             StartCoroutine_Auto(DateDiff());
         }

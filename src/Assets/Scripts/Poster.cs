@@ -60,17 +60,17 @@ public class Poster : MonoBehaviour
 		{
 			lightObj.enabled = true;
 			ResetColor();
-			var v4 = lightObj.color;
-			v4.a = 0f;
-			lightObj.color = v4;
+			var color = lightObj.color;
+			color.a = 0f;
+			lightObj.color = color;
 			active = true;
 		}
 		else
 		{
 			colorTarget.a = 0;
-			var v4 = lightObj.color;
-			v4.a = 0f;
-			lightObj.color = v4;
+			var color = lightObj.color;
+			color.a = 0f;
+			lightObj.color = color;
 			active = false;
 		}
 	}
