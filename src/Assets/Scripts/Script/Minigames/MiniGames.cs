@@ -47,11 +47,11 @@ public partial class GameCont : MonoBehaviour
 
     public virtual void UpdateStat(int v)
     {
-        if (c.data.games != null && v < c.data.games.Length && c.data.games[v] == null)
-            c.data.games[v] = new GameSave();
-
         if (c.data.games != null && v < c.data.games.Length && TimeCont.use.time != null)
         {
+            if (c.data.games[v] == null)
+                c.data.games[v] = new GameSave();
+
             games[v].stat = c.data.games[v].d != TimeCont.use.time.DayOfYear || (c.data.games[v].d == TimeCont.use.time.DayOfYear && c.data.games[v].a != 0);
 
             if (games[v].bo != null && games[v].bn.Length > 0)
